@@ -1,0 +1,199 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+using com.ms.vjsharp;
+using Tortadex.Graphics.Animation;
+
+namespace Tortadex.Graphics.Animation
+{
+	/// <summary>
+	/// Cuts frames from a sheet marked with control colours read from the top four pixels of its
+	/// rightmost column.
+	/// </summary>
+	public class PazeraFramesetProvider : IFramesetProvider
+	{
+		public virtual void fillFrameset(Frameset frameSet, Bitmap source)
+		{
+			PazeraFramesetProvider parent = this;
+			ControlColors controlColors = new ControlColors(this, source);
+			System.Collections.IList vertical = parent.findVerticalBounds(source, controlColors);
+			System.Collections.IList horizontal = parent.findHorizontalBounds(source, controlColors);
+			// Grid cells lie between consecutive bound-coloured columns on row 0 and rows on
+			// column 0.
+			System.Collections.IList rectangles = parent.boundsToRectangles(horizontal, vertical);
+
+			System.Collections.IEnumerator it = rectangles.GetEnumerator();
+			while (it.MoveNext())
+			{
+				System.Drawing.Rectangle rect = (System.Drawing.Rectangle)it.Current;
+
+				System.Drawing.Rectangle realRect = parent.findRealBounds(source, controlColors, rect);
+				// Cells with no inside-colour marker are skipped.
+				if (realRect.Width < 1 || realRect.Height < 1)
+					continue;
+
+				// The anchor is found in the cell, then made relative to the cropped frame.
+				System.Drawing.Point anchor = parent.findAnchor(source, controlColors, rect);
+				anchor.X -= realRect.X;
+				anchor.Y -= realRect.Y;
+
+				System.Drawing.Bitmap frameMap = parent.extractFrame(source, controlColors, realRect);
+				// Bound-coloured pixels become transparent.
+				frameMap.MakeTransparent(controlColors.bound);
+				
+				frameSet.addFrame(frameMap, anchor);
+			}
+		}
+		
+		private System.Collections.IList findVerticalBounds (Bitmap source, ControlColors colors)
+		{
+			PazeraFramesetProvider parent = this;
+			System.Collections.IList result = new System.Collections.ArrayList();
+			System.Int32 width = source.Width;
+
+			for (int it = 0; it < width; it ++)
+			{
+				// The loop jumps to each marker column; the final entry is the width when no more
+				// markers exist, closing the last cell.
+				it = parent.firstHorizontalInstance(source, colors.bound, it, width, 0);
+				result.Add(System.Convert.ToInt32(it));
+			}
+			
+			return result;
+		}
+		
+		private System.Collections.IList findHorizontalBounds (Bitmap source, ControlColors colors)
+		{
+			PazeraFramesetProvider parent = this;
+			System.Collections.IList result = new System.Collections.ArrayList();
+			System.Int32 height = source.Height;
+			
+			for (int it = 0; it < height; it ++)
+			{
+				it = parent.firstVerticalInstance(source, colors.bound, it, height, 0);
+				result.Add(System.Convert.ToInt32(it));
+			}
+			
+			return result;
+		}
+		
+		private System.Int32 firstHorizontalInstance(Bitmap source, System.Drawing.Color c, System.Int32 start, System.Int32 stop, System.Int32 y)
+		{
+			System.Int32 x = 0;
+			for (x=start; x<stop; x++)
+			{
+				if (source.GetPixel(x, y).Equals(c))
+					break;
+			}
+			return x;
+		}
+		
+		private System.Int32 firstVerticalInstance(Bitmap source, System.Drawing.Color c, System.Int32 start, System.Int32 stop, System.Int32 x)
+		{
+			System.Int32 y = 0;
+			for (y=start; y<stop; y++)
+			{
+				if (source.GetPixel(x, y).Equals(c))
+					break;
+			}
+			return y;
+		}
+		
+		private System.Collections.IList boundsToRectangles (System.Collections.IList 
+			horizontal, System.Collections.IList vertical)
+		{
+			System.Collections.IList ret = new System.Collections.ArrayList();
+			
+			// Uses neighbouring pairs, so n bounds give n-1 cells per axis.
+			for (int a = 0; a < horizontal.Count - 1; a ++)
+			{
+				for (int b = 0; b < vertical.Count - 1; b ++)
+				{
+					System.Int32 left = ((System.Int32)(System.Int32)vertical[b]);
+					System.Int32 right = ((System.Int32)(System.Int32)vertical[b+1]);
+					System.Int32 top = ((System.Int32)(System.Int32)horizontal[a]);
+					System.Int32 bottom = ((System.Int32)(System.Int32)horizontal[a+1]);
+					ret.Add(new System.Drawing.Rectangle(left, top, right - left, 
+						bottom - top));
+				}
+			}
+			
+			return ret;
+		}
+		
+		private System.Drawing.Point findAnchor (Bitmap source, ControlColors
+			colors, System.Drawing.Rectangle reference)
+		{
+			PazeraFramesetProvider parent = this;
+			// The anchor x comes from the cell's top row, the y from its left column; with no
+			// marker each equals the far edge.
+			System.Int32 x = parent.firstHorizontalInstance(source, colors.anchor, 
+				reference.Left, 
+				reference.Right, 
+				reference.Top);
+			System.Int32 y = parent.firstVerticalInstance(source, colors.anchor,
+				reference.Top, 
+				reference.Bottom, 
+				reference.Left);
+			return new System.Drawing.Point(x, y);
+		}
+		
+		private System.Drawing.Bitmap extractFrame(Bitmap source, ControlColors 
+			colors, System.Drawing.Rectangle reference)
+		{
+			Bitmap ret = new Bitmap(reference.Width, reference.Height);
+			System.Drawing.Graphics graph = System.Drawing.Graphics.FromImage(ret);
+			graph.DrawImage(source, new System.Drawing.Rectangle(0, 0, reference.Width, 
+				reference.Height), reference, System.Drawing.GraphicsUnit.Pixel);
+			return ret;
+		}
+		
+		private System.Drawing.Rectangle findRealBounds (Bitmap source, ControlColors colors, 
+			System.Drawing.Rectangle reference)
+		{
+			PazeraFramesetProvider parent = this;
+			// Inside starts the frame and the next outside marker ends it, both read on the cell's
+			// top row and left column.
+			System.Int32 left = parent.firstHorizontalInstance(source, colors.inside, 
+				reference.Left, 
+				reference.Right, 
+				reference.Top);
+			System.Int32 top = parent.firstVerticalInstance(source, colors.inside,
+				reference.Top, 
+				reference.Bottom, 
+				reference.Left);
+			System.Int32 right = parent.firstHorizontalInstance(source, colors.outside, 
+				left, 
+				reference.Right, 
+				reference.Top);
+			System.Int32 bottom = parent.firstVerticalInstance(source, 
+				colors.outside,
+				top,
+				reference.Bottom, 
+				reference.Left);
+			// No inside marker gives left equal to right, so width 0 and the cell is skipped.
+			return new System.Drawing.Rectangle(left, top, right - left, bottom - top);
+		}
+
+		
+		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1034:NestedTypesShouldNotBeVisible")]
+		private class ControlColors
+		{
+			public System.Drawing.Color bound;
+			public System.Drawing.Color inside;
+			public System.Drawing.Color anchor;
+			public System.Drawing.Color outside;
+			
+			public ControlColors(PazeraFramesetProvider b, Bitmap img)
+			{
+				System.Int32 width = img.Width;
+				// The sheet needs at least four rows, or GetPixel throws.
+				this.bound = img.GetPixel(width - 1, 0);
+				this.inside = img.GetPixel(width - 1, 1);
+				this.anchor = img.GetPixel(width - 1, 2);
+				this.outside = img.GetPixel(width - 1, 3);
+			}
+		}
+	}
+}

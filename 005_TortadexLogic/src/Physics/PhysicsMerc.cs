@@ -1,0 +1,463 @@
+using System;
+using Tortadex.Graphics.Animation;
+using Tortadex.Logic.GameEngine;
+
+namespace Tortadex.Logic.Physics
+{
+	public class PhysicsMerc : PhysicsPlayer
+	{
+		/// <summary>
+		/// Number of whip updates from the start of a whip until it ends, the hit box is swapped
+		/// out and the fighter returns to standing.
+		/// </summary>
+		private int iWhipDuration = 25;
+		private int iWhipInterations = 0;
+		private PhysicsWhip coWhip;
+		private ChildObject coHitSpark;
+		private CollisionBoxWhip cbWhipHit;
+		private CollisionBoxWhip cbWhipNoHit;
+		/// <summary>
+		/// Checked against the running jump count in jump(), so 2 means a jump plus one more in the
+		/// air.
+		/// </summary>
+		private int iConsecutiveJumpsAllowed = 2;
+		private int iCurrentConsecutiveJumps = 0;
+		private bool bThrowingCD = false;
+		PhysicsShortLife woCD;
+
+		/// <summary>
+		/// Wires up the whip and hit spark as children anchored to this fighter and preloads the
+		/// whip framesets.
+		/// </summary>
+		public PhysicsMerc()
+			: base()
+		{
+			this.cbWhipHit = new CollisionBoxWhip();
+			this.cbWhipNoHit = new CollisionBoxWhip();
+			this.coWhip = new PhysicsWhip();
+			this.coWhip.Parent = this;
+			this.coWhip.CollisionBox = cbWhipHit;
+			this.coWhip.CBXoffset = -75;
+			this.coWhip.CBYoffset = 140;
+			this.coWhip.AnchorPoint = new Point(0f, 0f, 0f);
+
+			GameStats.Health = 100;
+
+			this.CollisionBox.BoundingBox.X = 0;
+			this.CollisionBox.BoundingBox.Y = 0;
+			this.CollisionBox.BoundingBox.Width = 50;
+			this.CollisionBox.BoundingBox.Height = 170;
+			this.CollisionBox.BoundingBoxWidth = 50;
+			this.CollisionBox.BoundingBoxHeight = 170;
+			this.CBXoffset = 30;
+			// The Y offset equals the box height, so the box hangs up from Location by its full
+			// height (170).
+			this.CBYoffset = this.CollisionBox.BoundingBoxHeight;
+
+			// The fighter uses its own gravity setting rather than sv_gravity.
+			this.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
+
+			this.SetAnimation("merc/stand_left/frameset/stand_left.png", AnimationType.LoopForever, 1);
+
+			this.iConsecutiveJumpsAllowed = 2;
+			this.iCurrentConsecutiveJumps = 0;
+
+			this.iWhipDuration = 25;
+			this.iWhipInterations = 0;
+			this.cbWhipHit.WO = coWhip;
+			this.cbWhipHit.BoundingBox.X = 0;
+			this.cbWhipHit.BoundingBox.Y = 0;
+			this.cbWhipHit.BoundingBox.Width = 130;
+			this.cbWhipHit.BoundingBox.Height = 10;
+			this.cbWhipHit.BoundingBoxWidth = 130;
+			this.cbWhipHit.BoundingBoxHeight = 10;
+
+			this.cbWhipNoHit.WO = coWhip;
+			this.cbWhipNoHit.BoundingBox.X = 0;
+			this.cbWhipNoHit.BoundingBox.Y = 0;
+			this.cbWhipNoHit.BoundingBox.Width = 1;
+			// A 1x1 box is swapped in while the whip is not striking, so it can reach next to
+			// nothing.
+			this.cbWhipNoHit.BoundingBox.Height = 1;
+			this.cbWhipNoHit.BoundingBoxWidth = 1;
+			this.cbWhipNoHit.BoundingBoxHeight = 1;
+
+
+			this.coHitSpark = new ChildObject();
+			this.coHitSpark.Parent = this;
+			// The spark is built once and re-added on each hit; its anchor X is flipped to match
+			// the facing side.
+			this.coHitSpark.SetAnimation(@"\hit\hit.png", AnimationType.LoopOnce, 3);
+			this.coHitSpark.AnchorPoint = new Point(210, -140, 0);
+			// 
+			// preload the whip frame sets
+			//
+			FramesetManager.getInstance().getFrameset(@"\merc\whip_left\frameset\whip_whip_left.png");
+			FramesetManager.getInstance().getFrameset(@"\merc\whip_left\frameset\whip_left.png");
+
+			FramesetManager.getInstance().getFrameset(@"\merc\whip_right\frameset\whip_whip_right.png");
+			FramesetManager.getInstance().getFrameset(@"\merc\whip_right\frameset\whip_right.png");
+
+			bThrowingCD = false;
+		}
+
+		public int ConsecutiveJumpsAllowed
+		{
+			get
+			{
+				return this.iConsecutiveJumpsAllowed;
+			}
+			set
+			{
+				this.iConsecutiveJumpsAllowed = value;
+			}
+		}
+
+		/// <summary>
+		/// Only left-facing states (0, 2, 4, 6, 11, 12) whip left and only right-facing states (1,
+		/// 3, 5, 7, 10, 13) whip right; while already whipping or in any other state, the call does
+		/// nothing.
+		/// </summary>
+		public void whip()
+		{
+			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			{
+				this.walkStop();
+				this.LastActionState = ActionState;
+				this.ActionState = 8;
+				coWhip.SetAnimation(@"\merc\whip_left\frameset\whip_whip_left.png", AnimationType.LoopOnce, 5);
+				AddChildObject(coWhip);
+				Tortadex.SoundEngine.SoundEngine.Instance.PlayRandomSoundFrom("merc/whip");
+			}
+			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			{
+				this.walkStop();
+				this.LastActionState = ActionState;
+				this.ActionState = 9;
+				coWhip.SetAnimation(@"\merc\whip_right\frameset\whip_whip_right.png", AnimationType.LoopOnce, 5);
+				AddChildObject(coWhip);
+				Tortadex.SoundEngine.SoundEngine.Instance.PlayRandomSoundFrom("merc/whip");
+			}
+		}
+
+		/// <summary>
+		/// Plays the same whip motion as whip() but sets the disc flag and does not attach the whip
+		/// child, so the disc is spawned later by specificUpdates().
+		/// </summary>
+		public void throwCD()
+		{
+			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			{
+				this.walkStop();
+				this.LastActionState = ActionState;
+				this.ActionState = 8;
+				coWhip.SetAnimation(@"\merc\whip_left\frameset\whip_whip_left.png", AnimationType.LoopOnce, 5);
+				bThrowingCD = true;
+			}
+			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			{
+				this.walkStop();
+				this.LastActionState = ActionState;
+				this.ActionState = 9;
+				coWhip.SetAnimation(@"\merc\whip_right\frameset\whip_whip_right.png", AnimationType.LoopOnce, 5);
+				bThrowingCD = true;
+			}
+		}
+
+		/// <summary>
+		/// Jumps
+		/// </summary>
+		public override void jump()
+		{
+			// The counter goes up on every attempt, even one over the limit, and it only resets
+			// once the state leaves jumping or falling (4 to 7).
+			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			{
+				this.iCurrentConsecutiveJumps++;
+				if (this.iCurrentConsecutiveJumps <= this.ConsecutiveJumpsAllowed)
+				{
+					// Vertical speed is zeroed first so an air jump gets the full jump speed and
+					// does not add to a fall.
+					this.Velocity.j = 0;
+					this.Velocity.j += PhysicsSettings.Instance.JumpVelocity;
+					this.LastActionState = ActionState;
+					this.ActionState = 4;
+				}
+			}
+			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			{
+				this.iCurrentConsecutiveJumps++;
+				if (this.iCurrentConsecutiveJumps <= this.ConsecutiveJumpsAllowed)
+				{
+					this.Velocity.j = 0;
+					this.Velocity.j += PhysicsSettings.Instance.JumpVelocity;
+					this.LastActionState = ActionState;
+					this.ActionState = 5;
+				}
+			}
+		}
+
+		/// <summary>
+		/// DON'T TRY THIS AT HOME 
+		/// This can lead to bad things if you don't understand what you are doing
+		/// </summary>
+		/// <returns></returns>
+		public override int specificUpdates()
+		{
+			if (PhysicsSettings.Instance.GodMode)
+			{
+				GameStats.Health = 100;
+			}
+
+			// Once dead, the jump counter is reused as a death timer, and the state is popped
+			// after more than 225 updates.
+			if (GameStats.Health <= 0)
+			{
+				this.stopAll();
+				this.iCurrentConsecutiveJumps++;
+				if (this.iCurrentConsecutiveJumps > 15 * 15)
+				{
+					GameEngine.GameEngine.Instance.PopState();
+				}
+				return 0;
+			}
+
+			//
+			// So we don't have the jitter effect as we walk
+			//
+			if (this.ActionState == 3 || this.ActionState == 2)
+			{
+				// In a walking state, a horizontal speed above the walk speed clears both axes, so
+				// a leftover push is dropped instead of jittering the walk.
+				if (Math.Abs(this.Velocity.i) > (int)(PhysicsSettings.Instance.WalkVelocity))
+				{
+					this.Velocity.i = 0;
+					this.Velocity.j = 0;
+				}
+			}
+
+			if (!this.Vulnerable)
+			{
+				this.InvulnerableIterationCount += 1;
+				if (this.InvulnerableIterationCount > this.InvulnerableIterationLimit)
+				{
+					this.Vulnerable = true;
+					this.InvulnerableIterationCount = 0;
+				}
+			}
+
+			// The jump counter resets only outside jumping and falling states.
+			if (this.ActionState != 4 && this.ActionState != 5 && this.ActionState != 6 && this.ActionState != 7)
+			{
+				this.iCurrentConsecutiveJumps = 0;
+			}
+
+			// At rest, any state other than standing or whipping, and not just after a jump, falls
+			// back to standing right (1).
+			if (this.Velocity.magnitude == 0 && this.LastActionState != 5 && this.LastActionState != 4 && this.ActionState != 9 && this.ActionState != 8 && this.ActionState != 1 && this.ActionState != 0)
+			{
+				this.ActionState = 1;
+			}
+			// A downward speed above base gravity means falling; the left or right fall state is
+			// kept out of walking, slope and whip states so these are not overridden mid-move.
+			if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i < 0)
+			{
+				if (this.ActionState != 11 && this.ActionState != 2 && this.ActionState != 8)
+				{
+					this.ActionState = 6;
+				}
+			}
+			else if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i > 0)
+			{
+				if (this.ActionState != 13 && this.ActionState != 3 && this.ActionState != 9)
+				{
+					this.ActionState = 7;
+				}
+			}
+			else if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i == 0)
+			{
+				if (this.ActionState == 5)
+				{
+					this.ActionState = 7;
+				}
+				else if (this.ActionState == 4)
+				{
+					this.ActionState = 6;
+				}
+			}
+
+			// Animations change only on a state change; LastActionState is then synced so this
+			// runs once per change.
+			if (this.LastActionState != this.ActionState)
+			{
+				// Remove the child whips and spark when you are not using it
+				//
+				if (this.ActionState != 8 && this.ActionState != 9)
+				{
+					this.RemoveChildObject(coHitSpark);
+					this.RemoveChildObject(coWhip);
+				}
+				switch (this.ActionState)
+				{
+					case 0:
+						this.SetAnimation(@"/merc/stand_left/frameset/stand_left.png", AnimationType.LoopForever, 1);
+						break;
+					case 1:
+						this.SetAnimation(@"/merc/stand_right/frameset/stand_right.png", AnimationType.LoopForever, 1);
+						break;
+					case 2:
+						this.SetAnimation(@"/merc/walk_left_loop/frameset/walk_left_loop.png", AnimationType.LoopForever, 5);
+						break;
+					case 3:
+						this.SetAnimation(@"/merc/walk_right_loop/frameset/walk_right_loop.png", AnimationType.LoopForever, 5);
+						break;
+					case 12:
+						this.SetAnimation(@"/merc/walk_left_loop/frameset/walk_left_loop.png", AnimationType.LoopForever, 5);
+						break;
+					case 10:
+						this.SetAnimation(@"/merc/walk_right_loop/frameset/walk_right_loop.png", AnimationType.LoopForever, 5);
+						break;
+					case 4:
+						this.SetAnimation(@"/merc/jump_left/frameset/jump_left.png", AnimationType.LoopForever, 10);
+						break;
+					case 5:
+						this.SetAnimation(@"/merc/jump_right/frameset/jump_right.png", AnimationType.LoopForever, 10);
+						break;
+					case 6:
+						this.SetAnimation(@"/merc/fall_left/frameset/fall_left.png", AnimationType.LoopForever, 1);
+						break;
+					case 7:
+						this.SetAnimation(@"/merc/fall_right/frameset/fall_right.png", AnimationType.LoopForever, 1);
+						break;
+					case 8:
+						this.SetAnimation(@"\merc\whip_left\frameset\whip_left.png", AnimationType.LoopOnce, 5);
+						break;
+					case 9:
+						this.SetAnimation(@"\merc\whip_right\frameset\whip_right.png", AnimationType.LoopOnce, 5);
+						break;
+				}
+				this.LastActionState = this.ActionState;
+			}
+			//
+			// This runs always  (aka, when the same we are doing something)
+			//
+			else if (this.ActionState == 8 || this.ActionState == 9)
+			{
+				iWhipInterations++;
+
+				// The whip box raises ShowSpark on a hit; clearing it here shows the spark once
+				// per hit.
+				if (((CollisionBoxWhip)coWhip.CollisionBox).ShowSpark)
+				{
+					AddChildObject(coHitSpark);
+					if (this.ActionState == 8)
+					{
+						this.coHitSpark.AnchorPoint.x = -210;
+					}
+					else
+					{
+						this.coHitSpark.AnchorPoint.x = 210;
+					}
+					this.coHitSpark.SetAnimation(@"\hit\hit.png", AnimationType.LoopOnce, 3);
+					((CollisionBoxWhip)coWhip.CollisionBox).ShowSpark = false;
+				}
+
+				// The disc is spawned on the fifth whip update; the flag is cleared whether or not
+				// a free slot was found, so a throw never retries.
+				if (iWhipInterations == 5 && bThrowingCD)
+				{
+					int i = 0;
+					for (; i < (int)GameSettings.Instance.sv_maxActors; i++)
+					{
+						if (PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] == null)
+							break;
+					}
+					// The last actor slot is never used, and when the scan finds no empty slot, i
+					// equals sv_maxActors and nothing is spawned.
+					if (i < GameSettings.Instance.sv_maxActors - 1)
+					{
+						if (this.ActionState == 8)
+						{
+							woCD = null;
+							woCD = new PhysicsShortLife();
+							woCD.IterationsToLive = 30;
+							woCD.FlickerTime = 0;
+							Vector v = new Vector();
+							v.j = PhysicsSettings.Instance.sv_mercGravity.j;
+
+							// The disc falls at 0.35 of the fighter's gravity, e.g. 4 * 0.35 = 1.4
+							// per update with the default settings.
+							Vector.ScalarMultVector(v, v, 0.35f);
+							woCD.po_gravity = v;
+							woCD.CollisionBox = new CollisionBoxCD();
+							woCD.Location.x = this.Location.x;
+							woCD.Location.y = this.Location.y - 125;
+							woCD.SetAnimation(@"\cd\cd_fset.png", AnimationType.LoopForever, 1);
+							woCD.Velocity.i = -40f;
+							woCD.Velocity.j = -10;
+
+							PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = woCD;
+						}
+						else if (this.ActionState == 9)
+						{
+							woCD = null;
+							woCD = new PhysicsShortLife();
+							woCD.IterationsToLive = 30;
+							woCD.FlickerTime = 0;
+							Vector v = new Vector();
+							v.j = PhysicsSettings.Instance.sv_mercGravity.j;
+
+							Vector.ScalarMultVector(v, v, 0.35f);
+							woCD.po_gravity = v;
+							woCD.CollisionBox = new CollisionBoxCD();
+							woCD.Location.x = this.Location.x;
+							woCD.Location.y = this.Location.y - 125;
+							woCD.SetAnimation(@"\cd\cd_fset.png", AnimationType.LoopForever, 1);
+							woCD.Velocity.i = 40;
+							woCD.Velocity.j = -10;
+
+							PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = woCD;
+						}
+					}
+					this.bThrowingCD = false;
+				}
+
+				// From the fifteenth update the live hit box is placed in front of the facing
+				// side; before that the box in use depends on what is left over from the last
+				// whip.
+				if (iWhipInterations == 15)
+				{
+					if (this.ActionState == 8)
+					{
+						this.coWhip.CBXoffset = 200;
+					}
+					else if (this.ActionState == 9)
+					{
+						this.coWhip.CBXoffset = -75;
+					}
+					this.coWhip.CollisionBox = this.cbWhipHit;
+				}
+
+				// With a duration of 25, the whip hits for about ten updates (15 to 25) before the
+				// box is swapped for the 1x1 one.
+				if (iWhipInterations >= iWhipDuration)
+				{
+					this.coWhip.CollisionBox = cbWhipNoHit;
+					this.RemoveChildObject(coHitSpark);
+					this.RemoveChildObject(coWhip);
+					iWhipInterations = 0;
+					if (this.ActionState == 9)
+					{
+						this.ActionState = 1;
+					}
+					else if (this.ActionState == 8)
+					{
+						this.ActionState = 0;
+					}
+				}
+			}
+
+			return 0;
+		}
+	}
+}
