@@ -93,6 +93,13 @@ namespace FramesetViewer
 		
 		#region Constructor/Destructor
 		
+		public FramePanel()
+		{
+			InitializeComponent();
+			m_PenGray = new Pen( Color.Gray );
+			m_PenCyan = new Pen( Color.Cyan );
+		}
+		
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

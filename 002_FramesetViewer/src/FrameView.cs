@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Tortadex.Animation;
 using Tortadex.Graphics.Animation;
 using Tortadex.Graphics.Animation.GDI;
 using Tortadex.Graphics;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Tortadex.Animation;
 using Tortadex.Graphics.Animation;
 using Tortadex.Graphics.Animation.GDI;
 

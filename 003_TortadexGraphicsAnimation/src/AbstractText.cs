@@ -13,9 +13,9 @@ namespace Tortadex.Graphics.Animation
 	public abstract class AbstractText : AbstractRenderable
 	{
 		/// <summary>
-		/// Never assigned here, so GetSize throws unless it is set elsewhere.
+		/// A surface of its own, used only to measure text.
 		/// </summary>
-		public static readonly System.Drawing.Graphics DefaultGraphics;
+		public static readonly System.Drawing.Graphics DefaultGraphics = System.Drawing.Graphics.FromImage(new Bitmap(1, 1));
 		
 		private System.String mText;
 		private Color mColor;

@@ -3,14 +3,13 @@ using System;
 namespace Tortadex.Graphics.Animation 
 {
 	/// <summary>
-	/// Enum-like class; the three values are never assigned here, so all stay null unless set
-	/// elsewhere.
+	/// Enum-like class with three values, each named by its ToString.
 	/// </summary>
 	public class AnimationType
 	{
-		public static AnimationType None;
-		public static AnimationType LoopOnce;
-		public static AnimationType LoopForever;
+		public static AnimationType None = new AnimationType("None");
+		public static AnimationType LoopOnce = new AnimationType("LoopOnce");
+		public static AnimationType LoopForever = new AnimationType("LoopForever");
 		
 		private  System.String name;
 		

@@ -50,9 +50,9 @@ namespace Tortadex.Graphics.Animation
 		
 		public virtual void  loadFramesetFromId(System.String id, IFramesetProvider provider)
 		{
-			// The id is appended to the image path as is, so it must carry any separator and
-			// extension.
-			loadFramesetFromFile(ResourceManager.Instance.ImagePath + id, id, provider);
+			// The id is appended to the image path, so it must carry any separator and extension;
+			// backslashes in it become slashes, which every system takes.
+			loadFramesetFromFile(ResourceManager.Instance.ImagePath + id.Replace('\\', '/'), id, provider);
 		}
 		
 		public virtual void  loadFramesetFromFile(System.String filename, System.String id, IFramesetProvider provider)

@@ -46,6 +46,85 @@ namespace Tortadex.Graphics.Animation
 			}
 		}
 		
+		/// <summary>
+		/// Writes the frames side by side in one row of cells, in the layout fillFrameset reads:
+		/// the control colours in the top four pixels of the rightmost column, a bound-coloured
+		/// pixel on row 0 at the left edge of every cell and on column 0 at the top, and each
+		/// frame's start (inside), end (outside) and anchor marked on its cell's top row and left
+		/// column. Transparent pixels are written in the bound colour, which reads back as
+		/// transparent. An anchor on the frame's first row or column, or just past its last one,
+		/// falls on the inside or outside marker and cannot be marked: it reads back as the far
+		/// edge of the cell.
+		/// </summary>
+		public virtual void exportFrameset(Frameset frameset, System.String filename)
+		{
+			System.Drawing.Color bound = System.Drawing.Color.FromArgb(255, 0, 255);
+			System.Drawing.Color inside = System.Drawing.Color.FromArgb(0, 255, 0);
+			System.Drawing.Color anchor = System.Drawing.Color.FromArgb(255, 0, 0);
+			System.Drawing.Color outside = System.Drawing.Color.FromArgb(0, 0, 255);
+			System.Drawing.Color background = System.Drawing.Color.FromArgb(255, 255, 255);
+
+			System.Int32 count = frameset.getFrameCount();
+			System.Drawing.Rectangle[] frameRects = new System.Drawing.Rectangle[count];
+			System.Int32 width = 1;
+			System.Int32 height = 4;
+			for (System.Int32 i = 0; i < count; i++)
+			{
+				IFrame frame = frameset.getFrameAt(i);
+				Bitmap image = frame.getFrameImage();
+				System.Drawing.Point a = frame.getAnchorPoint();
+				// Room before the frame so that a negative anchor lands inside the cell, but never
+				// on its first column or row, which hold the markers.
+				System.Int32 left = System.Math.Max(1, 1 - a.X);
+				System.Int32 top = System.Math.Max(1, 1 - a.Y);
+				frameRects[i] = new System.Drawing.Rectangle(width - 1 + left, top, image.Width, image.Height);
+				width += left + System.Math.Max(image.Width, a.X) + 1;
+				height = System.Math.Max(height, top + System.Math.Max(image.Height, a.Y) + 1);
+			}
+
+			Bitmap sheet = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+			System.Drawing.Graphics graph = System.Drawing.Graphics.FromImage(sheet);
+			graph.Clear(background);
+			graph.Dispose();
+			sheet.SetPixel(width - 1, 0, bound);
+			sheet.SetPixel(width - 1, 1, inside);
+			sheet.SetPixel(width - 1, 2, anchor);
+			sheet.SetPixel(width - 1, 3, outside);
+			sheet.SetPixel(0, 0, bound);
+
+			System.Int32 cellLeft = 0;
+			for (System.Int32 i = 0; i < count; i++)
+			{
+				IFrame frame = frameset.getFrameAt(i);
+				Bitmap image = frame.getFrameImage();
+				System.Drawing.Point a = frame.getAnchorPoint();
+				System.Drawing.Rectangle r = frameRects[i];
+
+				sheet.SetPixel(cellLeft, 0, bound);
+				sheet.SetPixel(r.Left, 0, inside);
+				sheet.SetPixel(r.Right, 0, outside);
+				sheet.SetPixel(cellLeft, r.Top, inside);
+				sheet.SetPixel(cellLeft, r.Bottom, outside);
+				if (a.X != 0 && a.X != r.Width)
+					sheet.SetPixel(r.Left + a.X, 0, anchor);
+				if (a.Y != 0 && a.Y != r.Height)
+					sheet.SetPixel(cellLeft, r.Top + a.Y, anchor);
+
+				for (System.Int32 y = 0; y < r.Height; y++)
+				{
+					for (System.Int32 x = 0; x < r.Width; x++)
+					{
+						System.Drawing.Color c = image.GetPixel(x, y);
+						sheet.SetPixel(r.Left + x, r.Top + y, c.A == 0 ? bound : c);
+					}
+				}
+				cellLeft = r.Left + System.Math.Max(r.Width, a.X) + 1;
+			}
+
+			sheet.Save(filename, System.Drawing.Imaging.ImageFormat.Png);
+			sheet.Dispose();
+		}
+
 		private System.Collections.IList findVerticalBounds (Bitmap source, ControlColors colors)
 		{
 			PazeraFramesetProvider parent = this;

@@ -30,11 +30,12 @@ namespace Tortadex.Input {
 		private System.Threading.Thread listenLoopThread = null;		
 
 		/// <summary>
-		/// Shows the form without running a message loop.
+		/// Runs the form's message loop until the window closes.
 		/// </summary>
+		[STAThread]
 		public static void Main() {
 			System.Console.WriteLine("You are now running the tester program for the InputEngine of the Tortadex Game Engine");
-			new InputTester().Show();
+			Application.Run(new InputTester());
 		}
 		
 		public InputTester() {

@@ -20,6 +20,7 @@ namespace Tortadex.Logic
 	[XmlIncludeAttribute(typeof(Tortadex.Logic.Physics.MovingPlatform))]
 	[XmlIncludeAttribute(typeof(Tortadex.Logic.Physics.PhysicsTuxHead))]	
 	[XmlIncludeAttribute(typeof(Tortadex.Logic.Physics.PhysicsTuxHand))]
+	[XmlIncludeAttribute(typeof(Tortadex.Logic.Physics.PhysicsParticle))]
 	public class WorldObject : PhysicsObject
 	{
 

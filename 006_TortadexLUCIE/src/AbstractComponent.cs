@@ -82,7 +82,7 @@ namespace Tortadex.LUCIE
 		/// </summary>
 		bool mIsVisible;
 		Rectangle mBounds;
-		IList mChildren;
+		IList mChildren = new ArrayList();
 
 		/// <summary>
 		/// Gets and sets whether a Component is visible.  A invisible Component will not appear, and all of

@@ -31,11 +31,14 @@ namespace Tortadex.SoundEngine
 		private System.Windows.Forms.Button setNext;
 		private int selectedOverlay = 0;
 		private System.ComponentModel.Container components = null;
+		[STAThread]
 		public static void Main()
 		{
 			SoundTester form1 = new SoundTester();
-			form1.Show();
 			Console.WriteLine("You are now running the tester program for the SoundEngine of the Tortadex Game Engine");
+			Application.Run(form1);
+			// The music loops on threads of its own, which would keep the program running.
+			SoundEngine.Instance.StopMusic();
 		}
 		public SoundTester()
 		{

@@ -17,8 +17,7 @@ namespace Tortadex.Graphics.Animation.GDI
 		
 		public override AbstractText makeText (string text, Color c, Font f)
 		{
-			// Always throws, so text objects cannot be made through this factory.
-			throw new java.lang.RuntimeException("Text rendering for GDI is not implemented, because it hasn't been needed yet.");
+			return new GDIText(text, c, f);
 		}
 	}
 }

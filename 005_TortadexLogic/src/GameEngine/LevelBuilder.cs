@@ -2,6 +2,10 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Tortadex.Graphics.Animation;
+using Tortadex.Graphics.Animation.GDI;
+using Tortadex.Logic.Physics;
+using Tortadex.Resources;
 
 namespace Tortadex.Logic.GameEngine
 {
@@ -36,14 +40,21 @@ namespace Tortadex.Logic.GameEngine
 		#region constructor stuff
 
 		/// <summary>
-		/// Show is not modal and no message loop is started here, so the window closes as soon as
-		/// Main returns unless a loop runs elsewhere.
+		/// Runs the form's message loop until the window closes. Loading a level loads its
+		/// framesets, so the GDI animation factory is installed first.
 		/// </summary>
+		[STAThread]
 		public static void Main() 
 		{
-			new LevelBuilder().Show();
+			AnimationFactory.setInstance(new GDIAnimationFactory());
 			System.Console.WriteLine("You are now running the level builder program for the Tortadex Game Engine.");
+			Application.Run(new LevelBuilder());
 		}
+
+		/// <summary>
+		/// The level being edited; its current stage is the one shown.
+		/// </summary>
+		private Level mLevel = null;
 
 		/// <summary>
 		/// Required designer variable.
@@ -369,78 +380,226 @@ namespace Tortadex.Logic.GameEngine
 
 		private void loadButton_Click(object sender, System.EventArgs e)
 		{
-		
+			OpenFileDialog dialog = new OpenFileDialog();
+			dialog.Filter = "Level Files (*.xml)|*.xml";
+			dialog.InitialDirectory = ResourceManager.Instance.LevelPath;
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+			{
+				LoadLevel(dialog.FileName);
+			}
 		}
 	
 		private void saveButton_Click(object sender, System.EventArgs e)
 		{
-		
+			SaveFileDialog dialog = new SaveFileDialog();
+			dialog.Filter = "Level Files (*.xml)|*.xml";
+			dialog.InitialDirectory = ResourceManager.Instance.LevelPath;
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+			{
+				SaveLevel(dialog.FileName);
+			}
 		}
 
 		private void bgImageButton_Click(object sender, System.EventArgs e)
 		{
-		
+			OpenFileDialog dialog = new OpenFileDialog();
+			dialog.Filter = "Images (*.png;*.gif;*.jpg;*.bmp)|*.png;*.gif;*.jpg;*.bmp";
+			dialog.InitialDirectory = ResourceManager.Instance.ImagePath;
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+			{
+				SetBackgroundImage(dialog.FileName);
+			}
 		}
 	
 		private void itemButton_Click(object sender, System.EventArgs e)
 		{
-		
+			AddObject(itemList, new WorldObject());
 		}
 	
 		private void actorButton_Click(object sender, System.EventArgs e)
 		{
-		
+			AddObject(actorList, new WorldObject());
 		}
 	
 		private void terrainButton_Click(object sender, System.EventArgs e)
 		{
-		
+			AddObject(terrainList, new WorldObject());
 		}
 	
 		private void particleButton_Click(object sender, System.EventArgs e)
 		{
-		
+			AddObject(particleList, new PhysicsParticle());
 		}
 	
 		private void itemEditButton_Click(object sender, System.EventArgs e)
 		{
-		
+			EditSelected(itemList);
 		}
 
 		private void actorEditButton_Click(object sender, System.EventArgs e)
 		{
-		
+			EditSelected(actorList);
 		}
 
 		private void terrainEditButton_Click(object sender, System.EventArgs e)
 		{
-		
+			EditSelected(terrainList);
 		}
 
 		private void particleEditButton_Click(object sender, System.EventArgs e)
 		{
-		
+			EditSelected(particleList);
 		}
 
 		private void itemRemoveButton_Click(object sender, System.EventArgs e)
 		{
-		
+			RemoveSelected(itemList);
 		}
 
 		private void actorRemoveButton_Click(object sender, System.EventArgs e)
 		{
-		
+			RemoveSelected(actorList);
 		}
 
 		private void terrainRemoveButton_Click(object sender, System.EventArgs e)
 		{
-		
+			RemoveSelected(terrainList);
 		}
 	
 		private void particleRemoveButton_Click(object sender, System.EventArgs e)
 		{
-		
+			RemoveSelected(particleList);
 		}
+		#endregion
+
+		#region level editing
+
+		/// <summary>
+		/// Shows a list's object by its type's name.
+		/// </summary>
+		private class ListEntry
+		{
+			public WorldObject Object;
+
+			public ListEntry(WorldObject obj)
+			{
+				Object = obj;
+			}
+
+			public override string ToString()
+			{
+				return Object.GetType().Name;
+			}
+		}
+
+		private void LoadLevel(string fileName)
+		{
+			mLevel = LevelLoader.Instance.LoadLevelXML(fileName);
+			Stage stage = mLevel.CurrStage;
+			levelNameTextBox.Text = stage.StageName;
+			physicsScaleTextBox.Text = stage.physicsScale.ToString();
+			bgImageTextBox.Text = stage.GetBackgroundCount() > 0 ? stage.GetBackgroundAt(0).Animation.FramesetPath : "[None]";
+			FillList(itemList, stage.itemList);
+			FillList(actorList, stage.actorList);
+			FillList(terrainList, stage.terrainList);
+			FillList(particleList, stage.particleList);
+		}
+
+		private void FillList(ListBox list, WorldObject[] objects)
+		{
+			list.Items.Clear();
+			foreach (WorldObject obj in objects)
+			{
+				if (obj != null)
+					list.Items.Add(new ListEntry(obj));
+			}
+		}
+
+		/// <summary>
+		/// Writes the fields and lists into the current stage (of a new level with one stage when
+		/// none was loaded) and saves the level.
+		/// </summary>
+		private void SaveLevel(string fileName)
+		{
+			if (mLevel == null)
+			{
+				mLevel = new Level();
+				mLevel.Stages[0] = new Stage();
+			}
+			Stage stage = mLevel.CurrStage;
+			GameSettings settings = GameSettings.Instance;
+			stage.StageName = levelNameTextBox.Text;
+			stage.physicsScale = float.Parse(physicsScaleTextBox.Text);
+			if (bgImageTextBox.Text == "[None]")
+			{
+				stage.Backgrounds = new LevelBackground[0];
+			}
+			else if (stage.GetBackgroundCount() == 0 || stage.GetBackgroundAt(0).Animation.FramesetPath != bgImageTextBox.Text)
+			{
+				LevelBackground background = new LevelBackground();
+				background.SetAnimation(bgImageTextBox.Text, AnimationType.None, 1);
+				LevelBackground[] backgrounds = stage.Backgrounds;
+				if (backgrounds.Length == 0)
+					backgrounds = new LevelBackground[1];
+				backgrounds[0] = background;
+				stage.Backgrounds = backgrounds;
+			}
+			stage.itemList = PackList(itemList, settings.sv_maxItems);
+			stage.actorList = PackList(actorList, settings.sv_maxActors);
+			stage.terrainList = PackList(terrainList, settings.sv_maxTerrainObjects);
+			stage.particleList = PackList(particleList, settings.sv_maxParticles);
+			LevelLoader.Instance.SaveLevelXML(fileName, mLevel);
+		}
+
+		/// <summary>
+		/// The list's objects from the first slot on, in an array of the size the engine uses.
+		/// </summary>
+		private WorldObject[] PackList(ListBox list, uint size)
+		{
+			WorldObject[] objects = new WorldObject[size];
+			for (int i = 0; i < list.Items.Count; i++)
+			{
+				objects[i] = ((ListEntry)list.Items[i]).Object;
+			}
+			return objects;
+		}
+
+		/// <summary>
+		/// A background's id is the image's path relative to the image folder.
+		/// </summary>
+		private void SetBackgroundImage(string fileName)
+		{
+			Uri images = new Uri(ResourceManager.Instance.ImagePath);
+			bgImageTextBox.Text = Uri.UnescapeDataString(images.MakeRelativeUri(new Uri(fileName)).ToString());
+		}
+
+		private void AddObject(ListBox list, WorldObject obj)
+		{
+			list.Items.Add(new ListEntry(obj));
+			list.SelectedIndex = list.Items.Count - 1;
+		}
+
+		private void EditSelected(ListBox list)
+		{
+			ListEntry entry = list.SelectedItem as ListEntry;
+			if (entry == null)
+				return;
+			Form dialog = new Form();
+			dialog.Text = "Edit " + entry;
+			dialog.Size = new Size(400, 500);
+			PropertyGrid grid = new PropertyGrid();
+			grid.Dock = DockStyle.Fill;
+			grid.SelectedObject = entry.Object;
+			dialog.Controls.Add(grid);
+			dialog.ShowDialog(this);
+		}
+
+		private void RemoveSelected(ListBox list)
+		{
+			if (list.SelectedIndex >= 0)
+				list.Items.RemoveAt(list.SelectedIndex);
+		}
+
 		#endregion
 	}
 }

@@ -20,8 +20,8 @@ namespace Tortadex.Logic.Physics
             CollisionBox.BoundingBox.Y = 0;
             CollisionBox.BoundingBox.Width = 80;
             CollisionBox.BoundingBox.Height = 160;
-            CollisionBox.BoundingBoxWidth = CollisionBox.BoundingBox.Width;
-            CollisionBox.BoundingBoxHeight = CollisionBox.BoundingBox.Height;
+            CollisionBox.BoundingBoxWidth = 80;
+            CollisionBox.BoundingBoxHeight = 160;
             CBXoffset = 40;
             // 155 sits just above the 160 box height, so the box extends slightly below Location.
             CBYoffset = 155;
@@ -46,8 +46,8 @@ namespace Tortadex.Logic.Physics
             coFlameLeft.CollisionBox.BoundingBox.Y = 0;
             coFlameLeft.CollisionBox.BoundingBox.Width = 250;
             coFlameLeft.CollisionBox.BoundingBox.Height = 50;
-            coFlameLeft.CollisionBox.BoundingBoxWidth = coFlameLeft.CollisionBox.BoundingBox.Width;
-            coFlameLeft.CollisionBox.BoundingBoxHeight = coFlameLeft.CollisionBox.BoundingBox.Height;
+            coFlameLeft.CollisionBox.BoundingBoxWidth = 250;
+            coFlameLeft.CollisionBox.BoundingBoxHeight = 50;
             // A positive offset moves the box left of the anchor: the left flame is 300 left of
             // its anchor, and the right flame with -40 is 40 right of it.
             coFlameLeft.CBXoffset = 300;
@@ -64,8 +64,8 @@ namespace Tortadex.Logic.Physics
             coFlameRight.CollisionBox.BoundingBox.Y = 0;
             coFlameRight.CollisionBox.BoundingBox.Width = 250;
             coFlameRight.CollisionBox.BoundingBox.Height = 50;
-            coFlameRight.CollisionBox.BoundingBoxWidth = coFlameRight.CollisionBox.BoundingBox.Width;
-            coFlameRight.CollisionBox.BoundingBoxHeight = coFlameRight.CollisionBox.BoundingBox.Height;
+            coFlameRight.CollisionBox.BoundingBoxWidth = 250;
+            coFlameRight.CollisionBox.BoundingBoxHeight = 50;
             coFlameRight.CBXoffset = -40;
             coFlameRight.CBYoffset = 115;
             coFlameRight.SetAnimation("\\GNU_bot\\attack_right\\frames\\GNU_bot_attack_right.png", AnimationType.LoopForever, 1);

@@ -98,7 +98,7 @@ namespace TuxHunter.Controllers
 
             protected override void  Update(Tortadex.Logic.PhysicsObject obj)
             {
-                obj.GetChildAt(0).AnchorPoint.y += mPixelsPerMove;
+                ((WorldObject)obj).GetChildAt(0).AnchorPoint.y += mPixelsPerMove;
             }
         }
 
@@ -117,7 +117,7 @@ namespace TuxHunter.Controllers
 
             protected override void Update(Tortadex.Logic.PhysicsObject obj)
             {
-                obj.GetChildAt(0).AnchorPoint.y -= mPixelsPerMove;
+                ((WorldObject)obj).GetChildAt(0).AnchorPoint.y -= mPixelsPerMove;
             }
         }
         #endregion

@@ -17,7 +17,7 @@ namespace TuxHunter.UI
         public event SelectionChangedCallback SelectionChanged;
 
         public LevelList()
-            : base(Layout.Vertical, null)
+            : base(Layout.Column)
         {
             mLevelNames = LevelLoader.Instance.GetLevelIDList();
             foreach (string level in mLevelNames)
