@@ -262,16 +262,30 @@ namespace Tortadex.Input {
 		}
 
 		/// <summary>
-		/// Drains each engine queue about once a second and shows the events, touching the form's
-		/// controls from this worker thread.
+		/// Drains each engine queue about once a second and shows the events. The form's controls
+		/// belong to the window's thread, so this worker thread has that thread show and clear
+		/// them.
 		/// </summary>
 		private void LoopAndListen() {
-			String buttonName;
-			String buttonAction;
 			// StartListening does nothing if the engine is already polling, so repeated starts
 			// keep one poll thread.
 			engine.StartListening();
 			while (true) {
+				Invoke(new MethodInvoker(ShowEvents));
+
+				// for demonstration purposes let's print all the events that
+				// were recorded in a second, and then clear the display for
+				// the next second so we can actually see the events.
+				// we also let the display clear for a second so we can see the
+				// next second of events too
+				System.Threading.Thread.Sleep(1000);
+				Invoke(new MethodInvoker(ClearDisplays));
+			}
+		}
+
+		private void ShowEvents() {
+			String buttonName;
+			String buttonAction;
 				ArrayList events;
 				events = engine.KeyboardEventQueue;
 				foreach (Object curEvent in events) {
@@ -304,17 +318,12 @@ namespace Tortadex.Input {
 						performAction(buttonAction, joystickDisplay);
 					}
 				}
+		}
 
-				// for demonstration purposes let's print all the events that
-				// were recorded in a second, and then clear the display for
-				// the next second so we can actually see the events.
-				// we also let the display clear for a second so we can see the
-				// next second of events too
-				System.Threading.Thread.Sleep(1000);
+		private void ClearDisplays() {
 				keyboardDisplay.Text = "";
 				mouseDisplay.Text = "";
 				joystickDisplay.Text = "";
-			}
 		}
 		
 		/// <summary>
