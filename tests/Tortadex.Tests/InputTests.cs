@@ -85,7 +85,7 @@ namespace TortadexTests
 			Support.KeyUp(Keys.Left);
 			events = WaitForKeyboard(e => Texts(e).Contains("Released"));
 			Assert.EndsWith("LeftArrow Released", Texts(events));
-			Assert.Empty(mEngine.KeyboardEventQueue.ToArray().Where(e => e.ToString().StartsWith("LeftArrow")));
+			Assert.DoesNotContain(mEngine.KeyboardEventQueue.ToArray(), e => e.ToString().StartsWith("LeftArrow"));
 		}
 
 		[Fact]

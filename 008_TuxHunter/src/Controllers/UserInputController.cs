@@ -66,7 +66,7 @@ namespace TuxHunter.Controllers
                 buttonListener.Add("LeftArrow", 1);
                 buttonListener.Add("Right", 2);
                 buttonListener.Add("Space", 3);
-                buttonListener.Add("Button: 0", 4);
+                buttonListener.Add("Button:0", 4);
                 buttonListener.Add("NumPad7", 6);
                 buttonListener.Add("NumPad9", 7);
                 buttonListener.Add("NumPad8", 8);
