@@ -61,8 +61,8 @@ namespace TortadexTests
 				tester.startListening();
 				Support.KeyDown(Keys.B);
 				Support.Send(0x201, 0);
+				Assert.True(Support.WaitFor(() => { Application.DoEvents(); return display.Text.Contains("B Pressed"); }));
 				Assert.True(Support.WaitFor(() => { Application.DoEvents(); return display.Text.Contains("B Down"); }));
-				Assert.Contains("B Pressed", display.Text);
 				Assert.Equal(Color.Red, display.BackColor);
 				Support.KeyUp(Keys.B);
 				Support.Send(0x202, 0);
