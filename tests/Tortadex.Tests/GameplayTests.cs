@@ -213,7 +213,7 @@ namespace TortadexTests
 		public void TheZoomTriggerZoomsTheViewAndIsThenRemoved()
 		{
 			Play();
-			Player.Location = new Point(450, 900, 0);
+			Player.Location = new Point(1350, 900, 0);
 			Step(40);
 			Assert.True(mLevel.CurrStage.ZoomFactor >= 0.5f);
 			Assert.Null(Actor<ZoomTrigger>());
