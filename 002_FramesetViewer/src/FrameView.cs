@@ -646,8 +646,8 @@ namespace FramesetViewer
         foreach(string file in files)
         {
           // Only the last path segment is shown in the list, so "C:\art\run1.png" appears as
-          // "run1.png".
-          string[] filenames = file.Split('\\');
+          // "run1.png", and so does "/art/run1.png".
+          string[] filenames = file.Split('\\', '/');
           
           //add bitmap
           Bitmap source_bitmap = (Bitmap)Bitmap.FromFile(file);
