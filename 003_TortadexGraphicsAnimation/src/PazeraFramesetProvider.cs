@@ -66,6 +66,7 @@ namespace Tortadex.Graphics.Animation
 
 			System.Int32 count = frameset.getFrameCount();
 			System.Drawing.Rectangle[] frameRects = new System.Drawing.Rectangle[count];
+			System.Int32[] cellLefts = new System.Int32[count];
 			System.Int32 width = 1;
 			System.Int32 height = 4;
 			for (System.Int32 i = 0; i < count; i++)
@@ -77,7 +78,8 @@ namespace Tortadex.Graphics.Animation
 				// on its first column or row, which hold the markers.
 				System.Int32 left = System.Math.Max(1, 1 - a.X);
 				System.Int32 top = System.Math.Max(1, 1 - a.Y);
-				frameRects[i] = new System.Drawing.Rectangle(width - 1 + left, top, image.Width, image.Height);
+				cellLefts[i] = width - 1;
+				frameRects[i] = new System.Drawing.Rectangle(cellLefts[i] + left, top, image.Width, image.Height);
 				width += left + System.Math.Max(image.Width, a.X) + 1;
 				height = System.Math.Max(height, top + System.Math.Max(image.Height, a.Y) + 1);
 			}
@@ -92,13 +94,13 @@ namespace Tortadex.Graphics.Animation
 			sheet.SetPixel(width - 1, 3, outside);
 			sheet.SetPixel(0, 0, bound);
 
-			System.Int32 cellLeft = 0;
 			for (System.Int32 i = 0; i < count; i++)
 			{
 				IFrame frame = frameset.getFrameAt(i);
 				Bitmap image = frame.getFrameImage();
 				System.Drawing.Point a = frame.getAnchorPoint();
 				System.Drawing.Rectangle r = frameRects[i];
+				System.Int32 cellLeft = cellLefts[i];
 
 				sheet.SetPixel(cellLeft, 0, bound);
 				sheet.SetPixel(r.Left, 0, inside);
@@ -118,7 +120,6 @@ namespace Tortadex.Graphics.Animation
 						sheet.SetPixel(r.Left + x, r.Top + y, c.A == 0 ? bound : c);
 					}
 				}
-				cellLeft = r.Left + System.Math.Max(r.Width, a.X) + 1;
 			}
 
 			sheet.Save(filename, System.Drawing.Imaging.ImageFormat.Png);

@@ -168,7 +168,7 @@ namespace Microsoft.DirectX.DirectInput
 				if (mGuid == SystemGuid.Joystick)
 				{
 					for (int axis = 0; axis < 3; axis++)
-						objects.Add(new DeviceObjectInstance((axis << 8) | (int)DeviceObjectTypeFlags.AbsoluteAxis));
+						objects.Add(new DeviceObjectInstance(AxisId(axis)));
 					for (int button = 0; button < mg_JoystickButtons.Length; button++)
 						objects.Add(new DeviceObjectInstance((button << 8) | (int)DeviceObjectTypeFlags.PushButton));
 				}
@@ -214,10 +214,15 @@ namespace Microsoft.DirectX.DirectInput
 			}
 		}
 
+		private static int AxisId(int axis)
+		{
+			return (axis << 8) | (int)DeviceObjectTypeFlags.AbsoluteAxis;
+		}
+
 		private int AxisValue(int axis)
 		{
 			InputRange range = new InputRange(0, 65535);
-			object set = mProperties.Ranges[(axis << 8) | (int)DeviceObjectTypeFlags.AbsoluteAxis];
+			object set = mProperties.Ranges[AxisId(axis)];
 			if (set != null)
 				range = (InputRange)set;
 			float fraction = Math.Max(-1f, Math.Min(1f, mg_JoystickAxes[axis]));
