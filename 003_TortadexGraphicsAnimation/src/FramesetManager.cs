@@ -50,9 +50,16 @@ namespace Tortadex.Graphics.Animation
 		
 		public virtual void  loadFramesetFromId(System.String id, IFramesetProvider provider)
 		{
-			// The id is appended to the image path, so it must carry any separator and extension;
-			// backslashes in it become slashes, which every system takes.
-			loadFramesetFromFile(ResourceManager.Instance.ImagePath + id.Replace('\\', '/'), id, provider);
+			loadFramesetFromFile(pathForId(id), id, provider);
+		}
+		
+		/// <summary>
+		/// The id is appended to the image path, so it must carry any separator and extension;
+		/// backslashes in it become slashes, which every system takes.
+		/// </summary>
+		private System.String pathForId(System.String id)
+		{
+			return ResourceManager.Instance.ImagePath + id.Replace('\\', '/');
 		}
 		
 		public virtual void  loadFramesetFromFile(System.String filename, System.String id, IFramesetProvider provider)
@@ -69,7 +76,7 @@ namespace Tortadex.Graphics.Animation
 		
 		public virtual Bitmap loadImageFromId(System.String id)
 		{
-			return (Bitmap) Image.FromFile(ResourceManager.Instance.ImagePath + id);
+			return (Bitmap) Image.FromFile(pathForId(id));
 		}
 	}
 }
