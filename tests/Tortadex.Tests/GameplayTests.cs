@@ -193,8 +193,24 @@ namespace TortadexTests
 		{
 			Play();
 			float geek = Actor<PhysicsGeek>().Location.x, gnu = Actor<PhysicsGNURobot>().Location.x, tux = Actor<PhysicsTuxRobot>().Location.x;
-			Step(400);
-			Assert.True(Actor<PhysicsGeek>().Location.x != geek || Actor<PhysicsGNURobot>().Location.x != gnu || Actor<PhysicsTuxRobot>().Location.x != tux);
+			// the GNU robot's script: it attacks with its flame, leaves the attack (the flame goes),
+			// walks, and attacks again
+			PhysicsGNURobot robot = Actor<PhysicsGNURobot>();
+			int attacks = 0;
+			bool attacking = false;
+			float attackedAt = 0;
+			for (int i = 0; i < 1000 && attacks < 3; i++)
+			{
+				Step(1);
+				bool now = robot.ActionState == ActorState.ROBOT_ATTACK || robot.ActionState == ActorState.ROBOT_ATTACK_OVER;
+				Assert.Equal(now ? 1 : 0, robot.Children.Length);
+				if (now && !attacking && ++attacks == 1)
+					attackedAt = robot.Location.x;
+				attacking = now;
+			}
+			Assert.Equal(3, attacks);
+			Assert.NotEqual(attackedAt, robot.Location.x);
+			Assert.True(Actor<PhysicsGeek>().Location.x != geek || robot.Location.x != gnu || Actor<PhysicsTuxRobot>().Location.x != tux);
 			Assert.Equal(typeof(GeekController), Actor<PhysicsGeek>().Controller.GetType());
 		}
 

@@ -71,6 +71,17 @@ namespace TortadexTests
 			float x = rider.Location.x;
 			Step(10);
 			Assert.Equal(x + 30, rider.Location.x);
+
+			// landing from a double jump (falling right, as the platform goes), the rider stands on
+			// the platform and can jump again
+			rider.jump();
+			Step(3);
+			rider.jump();
+			Step(40);
+			Assert.Equal(platform.CollisionBox.BoundingBox.Y, rider.Location.y);
+			Assert.Equal((int)playerActionStates.still_right, rider.ActionState);
+			rider.jump();
+			Assert.Equal(PhysicsSettings.Instance.JumpVelocity, rider.Velocity.j);
 		}
 
 		[Fact]

@@ -24,7 +24,7 @@ namespace Tortadex.Logic.Physics
 			if (!(po is PhysicsPlayer))
 				return 0;
 			
-			// have the player stop crouching or getting up
+			// a player landing from its left or right fall (crouching, getting up) stands
 			if (po.ActionState == ActionStates.STATE_CROUCHING)
 			{
 				po.LastActionState = po.ActionState;

@@ -123,8 +123,8 @@ namespace Tortadex.Logic.Physics
                 ActionState == (int)playerActionStates.attacking_left)
             {
                 LastActionState = ActionState;
-                // The flame states come from gnuActionStates, but other code compares them with
-                // playerActionStates values; they must not clash with those values.
+                // The flame states of gnuActionStates are the player's standing attacks, which
+                // stopAll, walking and attack() accept.
                 ActionState = (int)gnuActionStates.standingattackleft;
             }
             else if (ActionState == (int)playerActionStates.still_right ||

@@ -29,13 +29,14 @@ namespace Tortadex.Logic.Physics
 	}
 
 	/// <summary>
-	/// The GNU robot stands and walks as a player does; its attacks have numbers of their own.
+	/// The GNU robot stands and walks as a player does; its attacks are the player's standing
+	/// attacks, which the player's and the robot's state lists accept.
 	/// </summary>
 	public enum gnuActionStates
 	{
 		standing				= playerActionStates.still,
-		standingattackleft		= 20,
-		standingattackright		= 21
+		standingattackleft		= playerActionStates.attacking_still,
+		standingattackright		= playerActionStates.attacking_still_right
 	}
 
 	public enum directions
@@ -73,16 +74,17 @@ namespace Tortadex.Logic.Physics
 
 	/// <summary>
 	/// The states that collision boxes set on a player: thrown back by an enemy (injured), and
-	/// the crouching states that platforms end.
+	/// the left and right falls (crouching, getting up) that a moving platform ends in the
+	/// standing state of the same side.
 	/// </summary>
 	public class ActionStates
 	{
-		public const int STATE_STANDING				= (int)playerActionStates.still;
+		public const int STATE_STANDING				= (int)playerActionStates.still_right;
 		public const int STATE_STANDING_IDLE		= (int)playerActionStates.still;
 		public const int STATE_WALKLEFT_INJURED		= (int)playerActionStates.taking_damage_left;
 		public const int STATE_WALKRIGHT_INJURED	= (int)playerActionStates.taking_damage_right;
-		public const int STATE_CROUCHING			= 18;
-		public const int STATE_GETTINGUP			= 19;
+		public const int STATE_CROUCHING			= (int)playerActionStates.jumping_left;
+		public const int STATE_GETTINGUP			= (int)playerActionStates.jumping_right;
 	}
 
 	/// <summary>
