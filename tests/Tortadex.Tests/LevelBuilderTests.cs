@@ -44,7 +44,8 @@ namespace TortadexTests
 				Assert.Equal("1", Support.Field<TextBox>(builder, "physicsScaleTextBox").Text);
 				Assert.Equal("backgrounds/sky.png", Support.Field<TextBox>(builder, "bgImageTextBox").Text);
 				Assert.Equal(new[] { "PhysicsMerc", "PhysicsGeek", "PhysicsGNURobot", "PhysicsTuxRobot", "MovingPlatformHorizontal", "ZoomTrigger" }, Names(builder, "actorList"));
-				Assert.Equal(new[] { "PhysicsMerc" }, Names(builder, "itemList"));
+				// slot 0 of the items is the player, not an item
+				Assert.Empty(Names(builder, "itemList"));
 
 				Support.Field<TextBox>(builder, "levelNameTextBox").Text = "Edited";
 				Support.Field<TextBox>(builder, "physicsScaleTextBox").Text = "2.5";
@@ -55,6 +56,7 @@ namespace TortadexTests
 				Click(builder, "actorButton_Click");
 				Assert.Equal(5, actors.SelectedIndex);
 				Click(builder, "particleButton_Click");
+				Click(builder, "itemButton_Click");
 				Click(builder, "terrainButton_Click");
 				Click(builder, "terrainRemoveButton_Click");
 				WorldObject gnu = Support.Field<WorldObject>(actors.Items[1], "Object");
@@ -65,7 +67,9 @@ namespace TortadexTests
 			Stage stage = LevelLoader.Instance.LoadLevelXML(file).CurrStage;
 			Assert.Equal("Edited", stage.StageName);
 			Assert.Equal(2.5f, stage.physicsScale);
-			Assert.Equal("hit/hit.png", stage.GetBackgroundAt(0).Animation.FramesetPath);
+			LevelBackground background = stage.GetBackgroundAt(0);
+			Assert.Equal("hit/hit.png", background.Animation.FramesetPath);
+			Assert.Equal(new double[] { 3, 3, 1 }, new double[] { background.Rows, background.Columns, background.ParallaxFactor });
 			Assert.Equal(new[] { "PhysicsMerc", "PhysicsGNURobot", "PhysicsTuxRobot", "MovingPlatformHorizontal", "ZoomTrigger", "WorldObject" },
 				stage.actorList.TakeWhile(a => a != null).Select(a => a.GetType().Name).ToArray());
 			Assert.All(stage.actorList.Skip(6), a => Assert.Null(a));
@@ -80,6 +84,7 @@ namespace TortadexTests
 				Support.Call(builder, "LoadLevel", file);
 				Assert.Equal("Edited", Support.Field<TextBox>(builder, "levelNameTextBox").Text);
 				Assert.Equal(new[] { "PhysicsParticle" }, Names(builder, "particleList"));
+				Assert.Equal(new[] { "WorldObject" }, Names(builder, "itemList"));
 			}
 		}
 
@@ -99,6 +104,11 @@ namespace TortadexTests
 			Assert.Equal("Level", level.CurrStage.StageName);
 			Assert.Equal(0, level.CurrStage.GetBackgroundCount());
 			Assert.Null(level.Stages[1]);
+			using (Form builder = NewBuilder())
+			{
+				Support.Call(builder, "LoadLevel", file);
+				Assert.Equal(new[] { "WorldObject" }, Names(builder, "itemList"));
+			}
 		}
 	}
 }

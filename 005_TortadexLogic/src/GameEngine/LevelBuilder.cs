@@ -499,19 +499,22 @@ namespace Tortadex.Logic.GameEngine
 			levelNameTextBox.Text = stage.StageName;
 			physicsScaleTextBox.Text = stage.physicsScale.ToString();
 			bgImageTextBox.Text = stage.GetBackgroundCount() > 0 ? stage.GetBackgroundAt(0).Animation.FramesetPath : "[None]";
-			FillList(itemList, stage.itemList);
-			FillList(actorList, stage.actorList);
-			FillList(terrainList, stage.terrainList);
-			FillList(particleList, stage.particleList);
+			FillList(itemList, stage.itemList, 1);
+			FillList(actorList, stage.actorList, 0);
+			FillList(terrainList, stage.terrainList, 0);
+			FillList(particleList, stage.particleList, 0);
 		}
 
-		private void FillList(ListBox list, WorldObject[] objects)
+		/// <summary>
+		/// Lists the objects from slot first on; slot 0 of the items is the player, not an item.
+		/// </summary>
+		private void FillList(ListBox list, WorldObject[] objects, int first)
 		{
 			list.Items.Clear();
-			foreach (WorldObject obj in objects)
+			for (int i = first; i < objects.Length; i++)
 			{
-				if (obj != null)
-					list.Items.Add(new ListEntry(obj));
+				if (objects[i] != null)
+					list.Items.Add(new ListEntry(objects[i]));
 			}
 		}
 
@@ -534,32 +537,34 @@ namespace Tortadex.Logic.GameEngine
 			{
 				stage.Backgrounds = new LevelBackground[0];
 			}
-			else if (stage.GetBackgroundCount() == 0 || stage.GetBackgroundAt(0).Animation.FramesetPath != bgImageTextBox.Text)
+			else if (stage.GetBackgroundCount() == 0)
 			{
 				LevelBackground background = new LevelBackground();
 				background.SetAnimation(bgImageTextBox.Text, AnimationType.None, 1);
-				LevelBackground[] backgrounds = stage.Backgrounds;
-				if (backgrounds.Length == 0)
-					backgrounds = new LevelBackground[1];
-				backgrounds[0] = background;
-				stage.Backgrounds = backgrounds;
+				stage.AddBackground(background);
 			}
-			stage.itemList = PackList(itemList, settings.sv_maxItems);
-			stage.actorList = PackList(actorList, settings.sv_maxActors);
-			stage.terrainList = PackList(terrainList, settings.sv_maxTerrainObjects);
-			stage.particleList = PackList(particleList, settings.sv_maxParticles);
+			else if (stage.GetBackgroundAt(0).Animation.FramesetPath != bgImageTextBox.Text)
+			{
+				// Only the image changes; the rows, columns and parallax factor stay.
+				FramesetAnimation animation = stage.GetBackgroundAt(0).Animation;
+				stage.GetBackgroundAt(0).SetAnimation(bgImageTextBox.Text, animation.AnimationType, (int)animation.AnimationDelay);
+			}
+			stage.itemList = PackList(itemList, settings.sv_maxItems, 1);
+			stage.actorList = PackList(actorList, settings.sv_maxActors, 0);
+			stage.terrainList = PackList(terrainList, settings.sv_maxTerrainObjects, 0);
+			stage.particleList = PackList(particleList, settings.sv_maxParticles, 0);
 			LevelLoader.Instance.SaveLevelXML(fileName, mLevel);
 		}
 
 		/// <summary>
-		/// The list's objects from the first slot on, in an array of the size the engine uses.
+		/// The list's objects from slot first on, in an array of the size the engine uses.
 		/// </summary>
-		private WorldObject[] PackList(ListBox list, uint size)
+		private WorldObject[] PackList(ListBox list, uint size, int first)
 		{
 			WorldObject[] objects = new WorldObject[size];
 			for (int i = 0; i < list.Items.Count; i++)
 			{
-				objects[i] = ((ListEntry)list.Items[i]).Object;
+				objects[first + i] = ((ListEntry)list.Items[i]).Object;
 			}
 			return objects;
 		}
