@@ -291,6 +291,20 @@ namespace Microsoft.DirectX.DirectInput
 				case Keys.ShiftKey: case Keys.LShiftKey: return Key.LeftShift;
 				case Keys.Menu: case Keys.LMenu: return Key.LeftAlt;
 				case Keys.Enter: return Key.Return;
+				// Several Keys names share one value (OemSemicolon is Oem1, PageUp is Prior, ...).
+				case Keys.Oemcomma: return Key.Comma;
+				case Keys.OemPeriod: return Key.Period;
+				case Keys.OemMinus: return Key.Minus;
+				case Keys.Oemplus: return Key.Equals;
+				case Keys.OemOpenBrackets: return Key.LeftBracket;
+				case Keys.OemCloseBrackets: return Key.RightBracket;
+				case Keys.OemSemicolon: return Key.SemiColon;
+				case Keys.OemQuotes: return Key.Apostrophe;
+				case Keys.Oemtilde: return Key.Grave;
+				case Keys.OemPipe: case Keys.OemBackslash: return Key.BackSlash;
+				case Keys.OemQuestion: return Key.Slash;
+				case Keys.PageUp: return Key.PageUp;
+				case Keys.PageDown: return Key.PageDown;
 			}
 			string name = keys.ToString();
 			if (Enum.IsDefined(typeof(Key), name))

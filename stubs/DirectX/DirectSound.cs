@@ -175,13 +175,11 @@ namespace Microsoft.DirectX.AudioVideoPlayback
 		public bool Paused { get { return mPaused; } }
 
 		/// <summary>
-		/// Starts from the beginning, or goes on from where Pause left it; a piece that is still
-		/// playing goes on, and one that has reached its end starts again.
+		/// Goes on from where Pause left it, else starts from the beginning, whether or not the
+		/// piece is still playing.
 		/// </summary>
 		public void Play()
 		{
-			if (mPlaying && CurrentPosition < mDuration)
-				return;
 			if (!mPaused)
 				mPosition = 0;
 			mStarted = DateTime.Now;

@@ -25,7 +25,7 @@ namespace TortadexTests
 		public void Dispose()
 		{
 			mEngine.StopListening();
-			Support.KeyUp(Keys.Left);
+			Support.KeyUp(Keys.Oemcomma);
 			Support.KeyUp(Keys.A);
 			Support.KeyUp(Keys.B);
 			Support.Send(0x202, 0);
@@ -77,15 +77,15 @@ namespace TortadexTests
 		public void KeysHeldInTheWindowArePressedThenHeldThenReleased()
 		{
 			mEngine.StartListening();
-			Support.KeyDown(Keys.Left);
+			Support.KeyDown(Keys.Oemcomma);
 			ArrayList events = WaitForKeyboard(e => e.Count >= 2);
-			Assert.Equal("LeftArrow Pressed", events[0].ToString());
-			Assert.Equal("LeftArrow Down", events[1].ToString());
+			Assert.Equal("Comma Pressed", events[0].ToString());
+			Assert.Equal("Comma Down", events[1].ToString());
 			Assert.IsType<KeyboardButtonPressEvent>(events[0]);
-			Support.KeyUp(Keys.Left);
+			Support.KeyUp(Keys.Oemcomma);
 			events = WaitForKeyboard(e => Texts(e).Contains("Released"));
-			Assert.EndsWith("LeftArrow Released", Texts(events));
-			Assert.DoesNotContain(mEngine.KeyboardEventQueue.ToArray(), e => e.ToString().StartsWith("LeftArrow"));
+			Assert.EndsWith("Comma Released", Texts(events));
+			Assert.DoesNotContain(mEngine.KeyboardEventQueue.ToArray(), e => e.ToString().StartsWith("Comma"));
 		}
 
 		[Fact]

@@ -85,9 +85,17 @@ namespace TortadexTests
 		[Fact]
 		public void MusicStartsAgainWhenItsDurationHasPassed()
 		{
-			SoundEngine.Instance.PlayMusic(Wav(0.3), 0);
-			System.Threading.Thread.Sleep(450);
-			Assert.InRange(Player(0).CurrentPosition, 0.0, 0.25);
+			// 100.875 ms: the loop waits whole milliseconds, just under the length, so the piece
+			// must start again although it is still playing; it is not left standing at its end
+			SoundEngine.Instance.PlayMusic(Wav(0.1009), 0);
+			int atEnd = 0;
+			for (int i = 0; i < 100; i++)
+			{
+				System.Threading.Thread.Sleep(10);
+				if (Player(0).CurrentPosition >= Player(0).Duration)
+					atEnd++;
+			}
+			Assert.InRange(atEnd, 0, 4);
 			SoundEngine.Instance.StopMusic();
 		}
 
