@@ -26,6 +26,8 @@ namespace Tortadex.Input {
         private ArrayList keyboardEventQueue = new ArrayList();
         private ArrayList mouseEventQueue = new ArrayList();
         private ArrayList joystickEventQueue = new ArrayList();
+        // Held by one poll pass and by each getter's clone-and-clear, so a reader gets every event once.
+        private object queueLock = new object();
         
         
         // events bound to an action
@@ -115,25 +117,31 @@ namespace Tortadex.Input {
         //
         public ArrayList KeyboardEventQueue {
             get {
-                ArrayList oldQueue = (ArrayList)keyboardEventQueue.Clone();
-                keyboardEventQueue.Clear();
-                return oldQueue;
+                lock (queueLock) {
+                    ArrayList oldQueue = (ArrayList)keyboardEventQueue.Clone();
+                    keyboardEventQueue.Clear();
+                    return oldQueue;
+                }
             }
         }
         
         public ArrayList MouseEventQueue {
             get {
-                ArrayList oldQueue = (ArrayList)mouseEventQueue.Clone();
-                mouseEventQueue.Clear();
-                return oldQueue;
+                lock (queueLock) {
+                    ArrayList oldQueue = (ArrayList)mouseEventQueue.Clone();
+                    mouseEventQueue.Clear();
+                    return oldQueue;
+                }
             }
         }
         
         public ArrayList JoystickEventQueue {
             get {
-                ArrayList oldQueue = (ArrayList)joystickEventQueue.Clone();
-                joystickEventQueue.Clear();
-                return oldQueue;
+                lock (queueLock) {
+                    ArrayList oldQueue = (ArrayList)joystickEventQueue.Clone();
+                    joystickEventQueue.Clear();
+                    return oldQueue;
+                }
             }
         }
         
@@ -148,17 +156,17 @@ namespace Tortadex.Input {
             // limit size of events to save memory            
             int maxSize = settings.MaxKeyboardEvents;
             if (keyboardEventQueue.Count >= maxSize) {
-                keyboardEventQueue = keyboardEventQueue.GetRange(0, maxSize);
+                keyboardEventQueue.RemoveRange(maxSize, keyboardEventQueue.Count - maxSize);
             }
             
             maxSize = settings.MaxMouseEvents;
             if (mouseEventQueue.Count >= maxSize) {
-                mouseEventQueue = mouseEventQueue.GetRange(0, maxSize);
+                mouseEventQueue.RemoveRange(maxSize, mouseEventQueue.Count - maxSize);
             }
                         
             maxSize = settings.MaxJoystickEvents;
             if (joystickEventQueue.Count >= maxSize) {
-                joystickEventQueue = joystickEventQueue.GetRange(0, maxSize);
+                joystickEventQueue.RemoveRange(maxSize, joystickEventQueue.Count - maxSize);
             }
         }
         
@@ -377,7 +385,9 @@ namespace Tortadex.Input {
         //
         private void LoopAndListen() {
             while (true) {
-                UpdateDevices();
+                lock (queueLock) {
+                    UpdateDevices();
+                }
                 // Waits the configured interval between polls; the default of 25 ms gives about 40
                 // polls per second.
                 Thread.Sleep(settings.LoopIntervalTime);

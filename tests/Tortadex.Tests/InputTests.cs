@@ -31,6 +31,7 @@ namespace TortadexTests
 			Support.Send(0x202, 0);
 			Device.SetJoystickState(0, 0, 0, new byte[32]);
 			InputSettings.Instance.MaxKeyboardEvents = 100000;
+			InputSettings.Instance.LoopIntervalTime = 5;
 			mWindow.Dispose();
 		}
 
@@ -96,6 +97,11 @@ namespace TortadexTests
 			mEngine.StartListening();
 			System.Threading.Thread.Sleep(200);
 			Assert.Equal(3, mEngine.KeyboardEventQueue.Count);
+			// Read over and over while the engine polls every millisecond at the cap.
+			InputSettings.Instance.LoopIntervalTime = 1;
+			DateTime end = DateTime.Now.AddMilliseconds(500);
+			while (DateTime.Now < end)
+				Assert.InRange(mEngine.KeyboardEventQueue.Count, 0, 3);
 		}
 
 		[Fact]
