@@ -40,10 +40,14 @@ namespace TortadexTests
 			return string.Join("|", (string[])events.ToArray().Select(e => e.ToString()).ToArray());
 		}
 
-		ArrayList WaitForKeyboard(Func<ArrayList, bool> condition)
+		/// <summary>
+		/// The events of the given key only: a key that was held when another test stopped
+		/// listening is reported released at the next poll.
+		/// </summary>
+		ArrayList WaitForKeyboard(string key, Func<ArrayList, bool> condition)
 		{
 			ArrayList events = new ArrayList();
-			Support.WaitFor(() => { events.AddRange(mEngine.KeyboardEventQueue); return condition(events); });
+			Support.WaitFor(() => { events.AddRange(mEngine.KeyboardEventQueue.ToArray().Where(e => e.ToString().StartsWith(key + " ")).ToArray()); return condition(events); });
 			return events;
 		}
 
@@ -79,12 +83,12 @@ namespace TortadexTests
 		{
 			mEngine.StartListening();
 			Support.KeyDown(Keys.Oemcomma);
-			ArrayList events = WaitForKeyboard(e => e.Count >= 2);
+			ArrayList events = WaitForKeyboard("Comma", e => e.Count >= 2);
 			Assert.Equal("Comma Pressed", events[0].ToString());
 			Assert.Equal("Comma Down", events[1].ToString());
 			Assert.IsType<KeyboardButtonPressEvent>(events[0]);
 			Support.KeyUp(Keys.Oemcomma);
-			events = WaitForKeyboard(e => Texts(e).Contains("Released"));
+			events = WaitForKeyboard("Comma", e => Texts(e).Contains("Released"));
 			Assert.EndsWith("Comma Released", Texts(events));
 			Assert.DoesNotContain(mEngine.KeyboardEventQueue.ToArray(), e => e.ToString().StartsWith("Comma"));
 		}

@@ -18,6 +18,8 @@ namespace TortadexTests
 		public SoundTests()
 		{
 			SoundEngine.Instance.Initialize(mWindow);
+			// Other test classes leave their music on the shared engine.
+			SoundEngine.Instance.ClearMusic();
 			Console.SetOut(mOutput);
 		}
 
