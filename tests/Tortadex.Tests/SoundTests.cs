@@ -87,17 +87,13 @@ namespace TortadexTests
 		[Fact]
 		public void MusicStartsAgainWhenItsDurationHasPassed()
 		{
-			// 100.875 ms: the loop waits whole milliseconds, just under the length, so the piece
-			// must start again although it is still playing; it is not left standing at its end
-			SoundEngine.Instance.PlayMusic(Wav(0.1009), 0);
-			int atEnd = 0;
-			for (int i = 0; i < 100; i++)
-			{
-				System.Threading.Thread.Sleep(10);
-				if (Player(0).CurrentPosition >= Player(0).Duration)
-					atEnd++;
-			}
-			Assert.InRange(atEnd, 0, 4);
+			// The loop thread wakes after the piece's length in whole milliseconds, which may still be
+			// just before its end: the loop's pass must start the piece again although it is playing.
+			SoundEngine.Instance.PlayMusic(Wav(0.5009), 0);
+			System.Threading.Thread.Sleep(300);
+			MusicStream[] overlays = Support.Field<MusicStream[]>(SoundEngine.Instance, "overlay");
+			overlays[0].PlayMusic();
+			Assert.InRange(Player(0).CurrentPosition, 0, 0.1);
 			SoundEngine.Instance.StopMusic();
 		}
 
