@@ -26,12 +26,13 @@ namespace Tortadex.Resources {
 
 
 		private void ParseConfigFile(string filename) {
-			StreamReader reader = new StreamReader(filename);
-			Vcombo vcombo = nextVcombo(reader);
-			while (vcombo != null) {
-				// A repeated name keeps the value from its last line.
-				this[vcombo.Name] = vcombo.Value;
-				vcombo = nextVcombo(reader);
+			using (StreamReader reader = new StreamReader(filename)) {
+				Vcombo vcombo = nextVcombo(reader);
+				while (vcombo != null) {
+					// A repeated name keeps the value from its last line.
+					this[vcombo.Name] = vcombo.Value;
+					vcombo = nextVcombo(reader);
+				}
 			}
 		}
 
