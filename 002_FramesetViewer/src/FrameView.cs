@@ -549,6 +549,7 @@ namespace FramesetViewer
 
       Frameset frameset = new Frameset();
       provider.fillFrameset(frameset, source_bitmap);
+      source_bitmap.Dispose();
       // Frames must be assigned before the list is rebuilt and the caption updated, since both
       // read the frame count from the panel.
       m_FramePanel.Frames = frameset;
@@ -567,6 +568,7 @@ namespace FramesetViewer
 
 			Frameset frameset = new Frameset();
 			provider.fillFrameset(frameset, source_bitmap);
+			source_bitmap.Dispose();
 			m_FramePanel.BackgroundFrameset = frameset;
 		}
 

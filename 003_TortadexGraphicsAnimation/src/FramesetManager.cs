@@ -70,7 +70,9 @@ namespace Tortadex.Graphics.Animation
 			}
 			Frameset frameset = new Frameset();
 			// The cast throws for image files that are not bitmaps, such as metafiles.
-			provider.fillFrameset(frameset, (Bitmap) Image.FromFile(filename));
+			Bitmap sheet = (Bitmap) Image.FromFile(filename);
+			provider.fillFrameset(frameset, sheet);
+			sheet.Dispose();
 			addFrameset(id, frameset);
 		}
 		

@@ -226,6 +226,7 @@ namespace Tortadex.Graphics.Animation
 			System.Drawing.Graphics graph = System.Drawing.Graphics.FromImage(ret);
 			graph.DrawImage(source, new System.Drawing.Rectangle(0, 0, reference.Width, 
 				reference.Height), reference, System.Drawing.GraphicsUnit.Pixel);
+			graph.Dispose();
 			return ret;
 		}
 		

@@ -28,6 +28,7 @@ namespace Tortadex.Graphics.Animation
 				// Each frame is saved to a copy because selecting the next frame changes the
 				// source bitmap.
 				source.Save(ms, ImageFormat.Bmp);
+				ms.Position = 0;
 				frameSet.addFrame(
 					(Bitmap) Bitmap.FromStream(ms), 
 					new Point(0,0));
