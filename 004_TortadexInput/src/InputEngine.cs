@@ -171,8 +171,8 @@ namespace Tortadex.Input {
         }
         
         /// <summary>
-        /// A device that is not acquired leaves its queue unchanged for this pass instead of
-        /// stopping the loop.
+        /// A device that is not acquired (the window lost the focus) leaves its queue unchanged for
+        /// this pass instead of stopping the loop, and is acquired again for the next pass.
         /// </summary>
         private void UpdateKeyboard() {
             if (keyboard != null) {
@@ -181,6 +181,7 @@ namespace Tortadex.Input {
                 try {
                     keyboardEventQueue = sorter.AddKeyboardEvents(keyboardEventQueue, keyboard.GetPressedKeys());
                 } catch (NotAcquiredException) {
+                    keyboard.Acquire();
                 }
             }
         }
@@ -193,6 +194,7 @@ namespace Tortadex.Input {
                     mouseEventQueue = sorter.AddMouseMovementEvent(mouseEventQueue, state.X, state.Y, state.Z);
                     mouseEventQueue = sorter.AddMouseEvents(mouseEventQueue, state.GetMouseButtons());
                 } catch (NotAcquiredException) {
+                    mouse.Acquire();
                 }
             }
         }
@@ -204,6 +206,7 @@ namespace Tortadex.Input {
                     joystickEventQueue = sorter.AddJoystickMovementEvent(joystickEventQueue, state.X, state.Y, state.Z);
                     joystickEventQueue = sorter.AddJoystickEvents(joystickEventQueue, state.GetButtons());
                 } catch (NotAcquiredException) {
+                    joystick.Acquire();
                 }
             }
         }
@@ -276,8 +279,8 @@ namespace Tortadex.Input {
         }
         
         /// <summary>
-        /// Looks up by the first button's state byte, not its index, so the name passed on is a
-        /// value such as "0" or "128".
+        /// Mouse buttons are named by their index, as joystick buttons are, so a binding named "0"
+        /// matches the first button when it is down.
         /// </summary>
         public String getMouseButtonAction() {
             if (mouse == null) {
@@ -289,7 +292,13 @@ namespace Tortadex.Input {
                 return null;
             }
             
-            return getMouseButtonAction(buttons[0].ToString());
+            for (int i = 0; i < buttons.Length; i++) {
+                if (buttons[i] != 0) {
+                    return getMouseButtonAction(i.ToString());
+                }
+            }
+            
+            return null;
         }
         
         public String getJoystickButtonAction(String name) {
@@ -363,11 +372,13 @@ namespace Tortadex.Input {
         private Thread listenLoopThread = null;
         
         /// <summary>
-        /// A second call does nothing while a thread is already held.
+        /// A second call does nothing while a thread is already held. The thread runs in the
+        /// background, so a program that closes without StopListening still ends.
         /// </summary>
         public void StartListening() {
             if (listenLoopThread == null) {
                 listenLoopThread = new Thread(new ThreadStart(LoopAndListen));
+                listenLoopThread.IsBackground = true;
                 listenLoopThread.Start();
             }
         }

@@ -81,7 +81,11 @@ namespace TortadexTests
 		[Fact]
 		public void KeysHeldInTheWindowArePressedThenHeldThenReleased()
 		{
+			// The window lost the focus and with it the keyboard; the engine acquires it again.
+			typeof(Device).GetField("mAcquired", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Support.Field<Device>(mEngine, "keyboard"), false);
 			mEngine.StartListening();
+			// A background thread, so a program that never stops listening still ends.
+			Assert.True(Support.Field<System.Threading.Thread>(mEngine, "listenLoopThread").IsBackground);
 			Support.KeyDown(Keys.Oemcomma);
 			ArrayList events = WaitForKeyboard("Comma", e => e.Count >= 2);
 			Assert.Equal("Comma Pressed", events[0].ToString());
@@ -126,7 +130,7 @@ namespace TortadexTests
 		public void TheCurrentActionComesFromTheJoystickThenTheMouseThenTheKeyboard()
 		{
 			mEngine.bindJoystickButton("0", "joystick");
-			mEngine.bindMouseButton("128", "mouse");
+			mEngine.bindMouseButton("0", "mouse");
 			mEngine.bindKey("A", "keyboard");
 			try
 			{
@@ -145,7 +149,7 @@ namespace TortadexTests
 			finally
 			{
 				mEngine.bindJoystickButton("0", null);
-				mEngine.bindMouseButton("128", null);
+				mEngine.bindMouseButton("0", null);
 				mEngine.bindKey("A", null);
 			}
 		}
