@@ -39,7 +39,7 @@ namespace Tortadex.Logic
             get { return this.stages[this.iCurrStageIndex]; }
             set
             {
-                for (int i = 0; i < GameEngine.GameSettings.Instance.sv_maxStages; i++)
+                for (int i = 0; i < this.stages.Length; i++)
                 {
                     // The search calls Equals on value, so a null value throws. A stage not in the
                     // array leaves the index unchanged.

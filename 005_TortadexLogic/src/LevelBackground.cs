@@ -28,8 +28,8 @@ namespace Tortadex.Logic
         /// </summary>
         public FramesetAnimation Animation
         {
-            // Each setter rebuilds the renderable, so Animation must be set before Rows or
-            // Columns, or the rebuild reads a null animation.
+            // Each setter rebuilds the renderable; Rows or Columns set before the animation take
+            // effect when it is set.
             get { return this.mBackgroundAnimation; }
             set
             {
@@ -177,6 +177,9 @@ namespace Tortadex.Logic
         /// </remarks>
         private void UpdateActualRenderable()
         {
+            if (this.Animation == null)
+                return;
+
             // A 1x1 layout draws the frame directly; anything larger wraps it in a TiledFrame with
             // columns as width and rows as height.
             if (this.Rows < 2 && this.Columns < 2)

@@ -85,6 +85,51 @@ namespace TortadexTests
 		}
 
 		[Fact]
+		public void RampsHoldPlayersFeetOnTheSlopeAndLetOtherActorsFall()
+		{
+			AddBox(new CollisionBoxSlopeBL(), 1000, 750, 200, 150);
+			AddBox(new CollisionBoxSlopeBR(), 1400, 750, 200, 150);
+			// a piece of a fallen robot drops onto a ramp
+			PhysicsShortLife piece = Add(new PhysicsShortLife(), 1100, 790);
+			piece.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
+			Step(10);
+			Assert.Contains(piece, Actors);
+
+			// the robot's box reaches 5 below its Location; near a ramp's top its feet stand on
+			// the slope, 3 below the top
+			Triangle[] ramps = { mLevel.CurrStage.CollisionBoxes[1].TriArray[0], mLevel.CurrStage.CollisionBoxes[2].TriArray[0] };
+			int[] boxLefts = { 1004, 1516 };
+			float[] feet = new float[2];
+			for (int i = 0; i < 2; i++)
+			{
+				PhysicsGNURobot robot = new PhysicsGNURobot();
+				robot.Location = new Point(boxLefts[i] + robot.CBXoffset, 0, 0);
+				ramps[i].intersectionAction(robot);
+				feet[i] = robot.Location.y;
+			}
+			Assert.Equal(new float[] { 748, 748 }, feet);
+
+			PhysicsRectangle overlap = new PhysicsRectangle(0, 0, 10, 10);
+			overlap.Intersect(new PhysicsRectangle(5, 5, 10, 10));
+			Assert.Equal(new[] { 5, 5, 5, 5 }, new[] { overlap.X, overlap.Y, overlap.Width, overlap.Height });
+		}
+
+		[Fact]
+		public void TheGnuRobotsFlameBurnsAsMuchOnEitherSide()
+		{
+			PhysicsGNURobot left = Add(new PhysicsGNURobot(), 600, 900);
+			PhysicsMerc leftVictim = Add(new PhysicsMerc(), 450, 900);
+			PhysicsGNURobot right = Add(new PhysicsGNURobot(), 1400, 900);
+			PhysicsMerc rightVictim = Add(new PhysicsMerc(), 1520, 900);
+			right.ActionState = (int)playerActionStates.still_right;
+			left.attack();
+			right.attack();
+			Step(2);
+			Assert.Equal(95, leftVictim.GameStats.Health);
+			Assert.Equal(95, rightVictim.GameStats.Health);
+		}
+
+		[Fact]
 		public void TouchingAnEnemyCostsHealthAndThrowsThePlayerBack()
 		{
 			PhysicsMerc player = Add(new PhysicsMerc(), 300, 900);
@@ -105,14 +150,18 @@ namespace TortadexTests
 			player.ActionState = (int)playerActionStates.still_right;
 			player.whip();
 			Assert.Equal((int)playerActionStates.attacking_right, player.ActionState);
-			Step(16);
+			Step(17);
 			Assert.Equal(10, geek.GameStats.Health);
 			Assert.False(geek.Vulnerable);
-			// the whip lasts 25 updates, longer than the 20 that the enemy stays invulnerable
+			// the whip strikes from its 16th to its 25th update, within the 20 that the enemy
+			// stays invulnerable; the next whip strikes again
 			Step(10);
-			Assert.Equal(0, geek.GameStats.Health);
+			Assert.Equal(10, geek.GameStats.Health);
 			Assert.Equal((int)playerActionStates.still_right, player.ActionState);
 			Assert.DoesNotContain(player.Children, c => c is PhysicsWhip);
+			player.whip();
+			Step(17);
+			Assert.Equal(0, geek.GameStats.Health);
 		}
 
 		[Fact]
@@ -129,10 +178,14 @@ namespace TortadexTests
 			Step(70);
 			Assert.DoesNotContain(geek, Actors);
 
+			// the robot's four pieces fill the stage's last four slots
+			for (int i = Array.IndexOf(Actors, null); i < Actors.Length - 4; i++)
+				Add(new WorldObject(), 100, 0);
 			Actors.OfType<PhysicsTuxRobot>().First().GameStats.Health = 0;
 			Step(1);
 			Assert.Empty(Actors.OfType<PhysicsTuxRobot>());
 			Assert.Equal(4, Actors.OfType<PhysicsShortLife>().Count());
+			Assert.Null(Actors[Actors.Length - 1]);
 			Step(200);
 			Assert.Empty(Actors.OfType<PhysicsShortLife>());
 		}
@@ -157,6 +210,14 @@ namespace TortadexTests
 			Assert.IsType<PhysicsTuxHand>(hand);
 			Assert.Equal(1900 - 15 - 140, hand.Location.x);
 			Assert.Equal("Roof", again.Stages[1].StageName);
+			again.CurrStage = new Stage();
+			Assert.Equal(0, again.CurrentStageIndex);
+
+			// a level file may give a background's rows before its animation
+			LevelBackground tiled = new LevelBackground();
+			tiled.Rows = 2;
+			tiled.Animation = stage.GetBackgroundAt(0).Animation;
+			Assert.IsType<TiledFrame>(tiled.BackgroundRenderable);
 			Assert.Null(LevelLoader.Instance.LoadLevelXML(Support.TempFile(".xml")));
 		}
 

@@ -41,10 +41,15 @@ namespace Tortadex.Logic.GameEngine
 			XmlTextReader reader = new XmlTextReader(stream);
 			// A null resolver keeps external entities and DTDs from being fetched while reading.
 			reader.XmlResolver = null;
-			// A deserialization exception leaves the stream open, because Close is only reached on
-			// success.
-			l = (Level)ser.Deserialize(reader);
-			stream.Close();
+			// The stream is closed whether or not deserialization throws.
+			try
+			{
+				l = (Level)ser.Deserialize(reader);
+			}
+			finally
+			{
+				stream.Close();
+			}
 			return l;
 		}
 
@@ -54,8 +59,14 @@ namespace Tortadex.Logic.GameEngine
 			// FileMode.Create truncates any existing file, so a failed serialize leaves a partial
 			// file behind.
 			FileStream fileStream = new FileStream(fileName, FileMode.Create);
-			ser.Serialize(fileStream, level);
-			fileStream.Close();
+			try
+			{
+				ser.Serialize(fileStream, level);
+			}
+			finally
+			{
+				fileStream.Close();
+			}
 			// The result is always true; failures surface only as exceptions.
 			return true;
 		}

@@ -57,10 +57,8 @@ namespace Tortadex.Logic.Physics
 				else
 				{
 					po.Location.y = BoundingBox.Y - po.CollisionBox.BoundingBoxHeight + po.CBYoffset;
+					po.Velocity.j = 0;
 				}
-				// This also clears the upward throw added just above, so only the position change
-				// remains.
-				po.Velocity.j = 0;
 			}
 			return 0;
 		}

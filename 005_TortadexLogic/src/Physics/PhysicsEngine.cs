@@ -87,8 +87,8 @@ namespace Tortadex.Logic.Physics
                     if (resultBackground == (int)CollisionBoxDefauts.destroy)
                     {
                         // Removal here compacts the stage's actorList rather than the
-                        // worldObjectList passed in. Each later entry shifts one slot left, so the
-                        // last slot keeps its old value.
+                        // worldObjectList passed in. Each later entry shifts one slot left, and the
+                        // last slot is cleared.
                         WorldObject[] cList = Instance.currentLevel.CurrStage.actorList;
                         for (int j = 0; j < GameSettings.Instance.sv_maxActors; j++)
                         {
@@ -99,6 +99,7 @@ namespace Tortadex.Logic.Physics
                                 {
                                     cList[k - 1] = cList[k];
                                 }
+                                cList[GameSettings.Instance.sv_maxActors - 1] = null;
                             }
                         }
                     }
@@ -130,7 +131,8 @@ namespace Tortadex.Logic.Physics
                         {                            
                             // On destroy po1 is shifted out of the array while the foreach is
                             // still running over the same array, so the entry that moves into
-                            // po1's slot is skipped for the rest of this pass.
+                            // po1's slot is skipped for the rest of this pass. The last slot is
+                            // cleared, so a full array does not hold its last actor twice.
                             for (int j = 0; j < GameSettings.Instance.sv_maxActors; j++)
                             {
                                 if (worldObjectList[j] == null) break;
@@ -140,6 +142,7 @@ namespace Tortadex.Logic.Physics
                                     {
                                         worldObjectList[k - 1] = worldObjectList[k];
                                     }
+                                    worldObjectList[GameSettings.Instance.sv_maxActors - 1] = null;
                                 }
                             }
                         }
@@ -168,6 +171,7 @@ namespace Tortadex.Logic.Physics
                             {
                                 worldObjectList[k - 1] = worldObjectList[k];
                             }
+                            worldObjectList[GameSettings.Instance.sv_maxActors - 1] = null;
                         }
                     }
                 }

@@ -59,7 +59,7 @@ namespace Tortadex.Logic.Physics
             coFlameRight.AnchorPoint = new Point(-10, 0, 0);
             coFlameRight.CollisionBox = new CollisionBoxEnemyDefault();
             ((CollisionBoxEnemyDefault)coFlameRight.CollisionBox).ThrowDirection = (int)playerActionStates.walking_right;
-            ((CollisionBoxEnemyDefault)coFlameRight.CollisionBox).Damage = 10;
+            ((CollisionBoxEnemyDefault)coFlameRight.CollisionBox).Damage = 5;
             coFlameRight.CollisionBox.BoundingBox.X = 0;
             coFlameRight.CollisionBox.BoundingBox.Y = 0;
             coFlameRight.CollisionBox.BoundingBox.Width = 250;

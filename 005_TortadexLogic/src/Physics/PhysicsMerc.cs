@@ -36,7 +36,7 @@ namespace Tortadex.Logic.Physics
 			this.cbWhipNoHit = new CollisionBoxWhip();
 			this.coWhip = new PhysicsWhip();
 			this.coWhip.Parent = this;
-			this.coWhip.CollisionBox = cbWhipHit;
+			this.coWhip.CollisionBox = cbWhipNoHit;
 			this.coWhip.CBXoffset = -75;
 			this.coWhip.CBYoffset = 140;
 			this.coWhip.AnchorPoint = new Point(0f, 0f, 0f);
@@ -423,8 +423,7 @@ namespace Tortadex.Logic.Physics
 				}
 
 				// From the fifteenth update the live hit box is placed in front of the facing
-				// side; before that the box in use depends on what is left over from the last
-				// whip.
+				// side; before that the 1x1 box is in use.
 				if (iWhipInterations == 15)
 				{
 					if (this.ActionState == 8)

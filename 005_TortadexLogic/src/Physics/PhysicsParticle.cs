@@ -11,8 +11,8 @@ namespace Tortadex.Logic.Physics
 		public PhysicsParticle()
 			: base()
 		{
-			this.CollisionsToLive = PhysicsSettings.Instance.ConsecutiveCollisionsAllowed;
-			this.TimeToLive = PhysicsSettings.Instance.ParticleBounceLimit;
+			this.CollisionsToLive = PhysicsSettings.Instance.ParticleBounceLimit;
+			this.TimeToLive = PhysicsSettings.Instance.ParticleLifeSpan;
 		}
 	}
 }

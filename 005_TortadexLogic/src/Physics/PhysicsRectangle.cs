@@ -171,15 +171,14 @@ namespace Tortadex.Logic.Physics
 					right = this.X + this.Width - left;
 				}
 
-				// top takes the smaller Y, so the height is measured from the upper rectangle's
-				// edge, not the overlap's.
+				// top takes the larger Y, the overlap's upper edge.
 				if (this.Y > rect.Y)
 				{
-					top = rect.Y;
+					top = this.Y;
 				}
 				else
 				{
-					top = this.Y;
+					top = rect.Y;
 				}
 
 				if (this.Y + this.Height > rect.Y + rect.Height)

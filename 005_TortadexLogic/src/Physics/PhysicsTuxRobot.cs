@@ -171,7 +171,7 @@ namespace Tortadex.Logic.Physics
 
                 // The four pieces need slots i to i+3. If free slots run out, the pieces are
                 // dropped, but the method still returns 1.
-                if (i < GameSettings.Instance.sv_maxActors - 4)
+                if (i <= GameSettings.Instance.sv_maxActors - 4)
                 {
                     PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = headShortLife;
                     PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i + 1] = bodyShortLife;

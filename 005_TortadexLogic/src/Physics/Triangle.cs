@@ -345,8 +345,7 @@ namespace Tortadex.Logic.Physics
     }
 
     /// <summary>
-    /// Floor ramp. The cast at the top of intersectionAction assumes every colliding object is a
-    /// PhysicsPlayer.
+    /// Floor ramp for a PhysicsPlayer; other objects are ignored.
     /// </summary>
     public class TriangleBL : Triangle
     {
@@ -358,6 +357,9 @@ namespace Tortadex.Logic.Physics
 
         public override int intersectionAction(PhysicsObject po)
         {
+            if (!(po is PhysicsPlayer))
+                return 0;
+
             float iVel;
             float newY;
             bool bOldStop;
@@ -408,10 +410,11 @@ namespace Tortadex.Logic.Physics
               return 0;
             }
             
-            // Keeps the object from being lifted above the top of the triangle's bounds.
-            if (po.Location.y < this.TriangleBounds.Y)
+            // Keeps the object from being lifted above the top of the triangle's bounds: past the
+            // ramp's top its feet stay on the top.
+            if (newY < this.TriangleBounds.Y)
             {
-                po.Location.y = this.TriangleBounds.Y;
+                po.Location.y = this.TriangleBounds.Y - po.CollisionBox.BoundingBoxHeight + po.CBYoffset;
             }
 
             // Zero the outcoming velocity (if hitting from a standstill, this would mess up any walking animations)
@@ -512,9 +515,9 @@ namespace Tortadex.Logic.Physics
               return 0;
             }
             
-            if (po.Location.y < this.TriangleBounds.Y)
+            if (newY < this.TriangleBounds.Y)
             {
-                po.Location.y = this.TriangleBounds.Y;
+                po.Location.y = this.TriangleBounds.Y - (po.CollisionBox.BoundingBoxHeight - po.CBYoffset);
             }
 
 
