@@ -84,6 +84,7 @@ namespace Tortadex.SoundEngine
 			mp3Player.Play();
 			duration = (int)(mp3Player.Duration * 1000);
 			musicLoopThread = new Thread(new ThreadStart(this.WaitAndLoop));
+			musicLoopThread.IsBackground = true;
 			musicLoopThread.Start();
 			if (oldThread!=null)
 			{
@@ -110,6 +111,7 @@ namespace Tortadex.SoundEngine
 					mp3Player.Play();
 					duration = (int)((mp3Player.Duration - mp3Player.CurrentPosition) * 1000);
 					musicLoopThread = new Thread(new ThreadStart(this.WaitAndLoop));
+					musicLoopThread.IsBackground = true;
 					musicLoopThread.Start();
 				}
 				else

@@ -37,8 +37,6 @@ namespace Tortadex.SoundEngine
 			SoundTester form1 = new SoundTester();
 			Console.WriteLine("You are now running the tester program for the SoundEngine of the Tortadex Game Engine");
 			Application.Run(form1);
-			// The music loops on threads of its own, which would keep the program running.
-			SoundEngine.Instance.StopMusic();
 		}
 		public SoundTester()
 		{
@@ -333,7 +331,7 @@ namespace Tortadex.SoundEngine
 			{
 				return;
 			}
-			PathSoundFile = Path.GetFullPath(openFileDialog1.FileName);
+			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
 			musicFilenameLabel.Text = Path.GetFullPath(openFileDialog1.FileName);
 		}
 		private void soundFileButton1_Click(object sender, System.EventArgs e)
@@ -345,7 +343,7 @@ namespace Tortadex.SoundEngine
 			{
 				return;
 			}
-			PathSoundFile = Path.GetFullPath(openFileDialog1.FileName);
+			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
 			soundFilenameLabel1.Text = Path.GetFullPath(openFileDialog1.FileName);
 		}
 		private void soundFileButton2_Click(object sender, System.EventArgs e)
@@ -357,7 +355,7 @@ namespace Tortadex.SoundEngine
 			{
 				return;
 			}
-			PathSoundFile = Path.GetFullPath(openFileDialog1.FileName);
+			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
 			soundFilenameLabel2.Text = Path.GetFullPath(openFileDialog1.FileName);
 		}
 		private void stopMusicButton_Click(object sender, System.EventArgs e)

@@ -94,6 +94,8 @@ namespace TortadexTests
 			MusicStream[] overlays = Support.Field<MusicStream[]>(SoundEngine.Instance, "overlay");
 			overlays[0].PlayMusic();
 			Assert.InRange(Player(0).CurrentPosition, 0, 0.1);
+			// A background thread, so a program that never stops its music still ends.
+			Assert.True(Support.Field<System.Threading.Thread>(overlays[0], "musicLoopThread").IsBackground);
 			SoundEngine.Instance.StopMusic();
 		}
 
