@@ -133,8 +133,8 @@ namespace Tortadex.LUCIE
 		{
 			AbstractComponent childComponent = null;
 			// position is in the parent's coordinates, so it is tested against Bounds, which also
-			// holds the parent-relative location.
-			if (!mBounds.Contains(position))
+			// holds the parent-relative location. An invisible component's children are ignored.
+			if (!IsVisible || !mBounds.Contains(position))
 				return null;
 			
 			// Convert to this component's own coordinates before asking the children, whose Bounds

@@ -63,7 +63,7 @@ namespace Tortadex.LUCIE
 			this.Size = s;
 		}
 
-		public int MaximumValue { get { return mMaximumValue; } set { mMaximumValue = value; CurrentValue = CurrentValue; } }
+		public int MaximumValue { get { return mMaximumValue; } set { mMaximumValue = value; mCurrentValue = Math.Min(mCurrentValue, value); ProcessValueUpdate(); } }
 		public int CurrentValue { get { return mCurrentValue; } 
 			// Values above MaximumValue are clamped to it; values below zero are not.
 			set { if (mCurrentValue == value) return; mCurrentValue = Math.Min(value, MaximumValue); ProcessValueUpdate(); } }
@@ -76,9 +76,9 @@ namespace Tortadex.LUCIE
 			double barspace = (this.Size.Width - mLeftOffset - (mRightEnd == null ? 0 : mRightEnd.Size.Width));
 			double percent = (double)CurrentValue / (double)MaximumValue;
 
-			// At or below 0.1% full, the whole bar, end images included, is hidden and the tile
-			// count is left unchanged.
-			if (percent <= 0.001)
+			// At or below 0.1% full, or with no maximum, the whole bar, end images included, is
+			// hidden and the tile count is left unchanged.
+			if (MaximumValue == 0 || percent <= 0.001)
 			{
 				IsVisible = false;
 				return;

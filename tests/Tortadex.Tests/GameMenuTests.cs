@@ -201,6 +201,9 @@ namespace TortadexTests
 			Assert.Null(outer.FindChildAt(new Point(5, 5)));
 			inner.IsVisible = false;
 			Assert.Same(outer, outer.FindChildAt(new Point(45, 45)));
+			inner.IsVisible = true;
+			outer.IsVisible = false;
+			Assert.Null(outer.FindChildAt(new Point(45, 45)));
 		}
 
 		[Fact]
@@ -237,8 +240,16 @@ namespace TortadexTests
 			bar.CurrentValue = 50;
 			Assert.True(bar.IsVisible);
 			Assert.Equal(new Point(55, 0), ((AbstractComponent)bar.Children[1]).Location);
+			bar.MaximumValue = 40;
+			Assert.Equal(40, bar.CurrentValue);
+			Assert.Equal(new Point(105, 0), ((AbstractComponent)bar.Children[1]).Location);
 			bar.CurrentValue = 0;
 			Assert.False(bar.IsVisible);
+
+			StatusBar unset = new StatusBar(null, new Bitmap(1, 12), null);
+			unset.IsVisible = true;
+			unset.CurrentValue = 10;
+			Assert.False(unset.IsVisible);
 		}
 	}
 }
