@@ -165,9 +165,16 @@ namespace TortadexTests
 		public void TheTextManagerNeedsItsFile()
 		{
 			ResourceManager.Instance.TextDirName = "no such folder";
+			System.Reflection.FieldInfo loaded = typeof(TextManager).GetField("mgInstance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
 			try
 			{
 				Assert.Null(typeof(TextManager).GetMethod("LoadTextManager", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null));
+				// Snappy, clicked with no text loaded, says nothing
+				loaded.SetValue(null, null);
+				Snappy snappy = new Snappy();
+				snappy.IsVisible = true;
+				Support.Call(snappy, "mSnappy_Click", snappy);
+				Assert.Null(Thought(snappy));
 			}
 			finally
 			{

@@ -16,6 +16,7 @@ namespace TuxHunter.GameStates
     public class LevelLoadingState : MenuState
     {
         private string mLevelId;
+        private bool mLoadStarted = false;
         
         public LevelLoadingState(string levelId)
         {
@@ -41,8 +42,12 @@ namespace TuxHunter.GameStates
         {
             base.Unpause();
             SoundEngine.Instance.PlayMusic();
-            // A new loader thread is started on every Unpause, not just the first one.
-            new Thread(new ThreadStart(LoadLevel)).Start();
+            // The loader thread is started on the first Unpause only.
+            if (!mLoadStarted)
+            {
+                mLoadStarted = true;
+                new Thread(new ThreadStart(LoadLevel)).Start();
+            }
         }
 
         public override void Pause()

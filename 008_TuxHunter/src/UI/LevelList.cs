@@ -31,7 +31,10 @@ namespace TuxHunter.UI
             // with 5 levels gives 100; an empty level list divides by zero here.
             Bitmap border = new Bitmap(Size.Width, Size.Height / mLevelNames.Length);
             Graphics g = Graphics.FromImage(border);
-            g.DrawRectangle(new Pen(Color.Black, 3f), 0, 0, border.Width, border.Height);
+            Pen pen = new Pen(Color.Black, 3f);
+            g.DrawRectangle(pen, 0, 0, border.Width, border.Height);
+            pen.Dispose();
+            g.Dispose();
             Frameset frameset = new Frameset();
             // Anchor the frame at its centre so the border lines up with the highlighted label.
             frameset.addFrame(border, new Point(border.Width/2, border.Height/2));

@@ -79,7 +79,9 @@ namespace TuxHunter.UI
 
         private void mSnappy_Click(AbstractComponent sender)
         {
-            Say(TextManager.Instance.GetRandomSnappyQuote());
+            // Without its text file Snappy has nothing to say.
+            if (TextManager.Instance != null)
+                Say(TextManager.Instance.GetRandomSnappyQuote());
         }
     }
 }

@@ -47,6 +47,10 @@ namespace TuxHunter.UI
             g.DrawPath(foreground, pointer);
             eg.FillRoundedRectangle(background, 0, 0, size.Width + 20, size.Height + 20, 10);
             eg.DrawRoundedRectangle(foreground, 0, 0, size.Width + 20, size.Height + 20, 10);
+            pointer.Dispose();
+            g.Dispose();
+            foreground.Dispose();
+            background.Dispose();
             return image;
         }
 
