@@ -151,15 +151,9 @@ namespace Tortadex.LUCIE
 			}
 			position.Offset(Location.X, Location.Y);
 
-			// A visible component with no hit child catches the point itself; an invisible one
-			// passes it through as null.
+			// With no hit child the component, visible by now, catches the point itself.
 			if (childComponent == null)
-			{
-				if (IsVisible)
-					return this;
-				else
-					return null;
-			}
+				return this;
 			return childComponent;
 		}
 
