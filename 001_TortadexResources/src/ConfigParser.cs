@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 
 
 namespace Tortadex.Resources {
-	#region ConfigLoader Class
+	#region ConfigParser Class
 
 	public class ConfigParser {
 
@@ -27,17 +27,17 @@ namespace Tortadex.Resources {
 
 		private void ParseConfigFile(string filename) {
 			using (StreamReader reader = new StreamReader(filename)) {
-				Vcombo vcombo = nextVcombo(reader);
-				while (vcombo != null) {
+				ConfigEntry entry = nextEntry(reader);
+				while (entry != null) {
 					// A repeated name keeps the value from its last line.
-					this[vcombo.Name] = vcombo.Value;
-					vcombo = nextVcombo(reader);
+					this[entry.Name] = entry.Value;
+					entry = nextEntry(reader);
 				}
 			}
 		}
 
 
-		private Vcombo nextVcombo(StreamReader reader) {
+		private ConfigEntry nextEntry(StreamReader reader) {
 			string line = nextLine(reader);
 			if (line == null) {
 				return null;
@@ -47,7 +47,7 @@ namespace Tortadex.Resources {
 			string name = line.Substring(0, line.IndexOf(':')).Trim();
 			line = line.Substring(line.IndexOf(':') + 1);
 			line = line.Trim();
-			return new Vcombo(name, line);
+			return new ConfigEntry(name, line);
 		}
 
 
@@ -66,12 +66,12 @@ namespace Tortadex.Resources {
 
 		// Inner classes
 
-		private class Vcombo {
+		private class ConfigEntry {
 			private string sName;
 			private string sValue;
 
 
-			public Vcombo(string name, string val) {
+			public ConfigEntry(string name, string val) {
 				this.sName = name;
 				this.sValue = val;
 			}
