@@ -159,10 +159,10 @@ namespace FramesetViewer
 		
 		private void FramePanel_Paint( object sender, PaintEventArgs e )
 		{
-			if( HasFrames && (Frames != null) )
+			if( HasFrames )
 			{
-				Graphics GR = e.Graphics;
-				GDIRenderParameters grp = new GDIRenderParameters( GR );
+				Graphics graphics = e.Graphics;
+				GDIRenderParameters grp = new GDIRenderParameters( graphics );
 
 				if( HasBackgroundFrames )
 				{
@@ -176,22 +176,20 @@ namespace FramesetViewer
 				
 				if( m_ShowGuides )
 				{
-					GR.DrawLine( m_PenGray, 0, m_CenterPoint.Y, this.Width, m_CenterPoint.Y );
-					GR.DrawLine( m_PenGray, m_CenterPoint.X, 0, m_CenterPoint.X, this.Height );
+					graphics.DrawLine( m_PenGray, 0, m_CenterPoint.Y, this.Width, m_CenterPoint.Y );
+					graphics.DrawLine( m_PenGray, m_CenterPoint.X, 0, m_CenterPoint.X, this.Height );
 
 					// One pixel outside the left and top edges so the guide lines sit beside the
 					// image instead of over it.
-					int boundsX = m_CenterPoint.X + m_BoundsRectangle.Left - 1;
-					int boundsY = m_CenterPoint.Y + m_BoundsRectangle.Top - 1;
-					// These are the right and bottom edge positions in panel coordinates, not
-					// sizes.
-					int boundsWidth = m_CenterPoint.X + m_BoundsRectangle.Right;
-					int boundsHeight = m_CenterPoint.Y + m_BoundsRectangle.Bottom;
+					int boundsLeft = m_CenterPoint.X + m_BoundsRectangle.Left - 1;
+					int boundsTop = m_CenterPoint.Y + m_BoundsRectangle.Top - 1;
+					int boundsRight = m_CenterPoint.X + m_BoundsRectangle.Right;
+					int boundsBottom = m_CenterPoint.Y + m_BoundsRectangle.Bottom;
 
-					GR.DrawLine( m_PenCyan, boundsX, 0, boundsX, this.Height );
-					GR.DrawLine( m_PenCyan, 0, boundsY, this.Width, boundsY );
-					GR.DrawLine( m_PenCyan, boundsWidth, 0, boundsWidth, this.Height );
-					GR.DrawLine( m_PenCyan, 0, boundsHeight, this.Width, boundsHeight );
+					graphics.DrawLine( m_PenCyan, boundsLeft, 0, boundsLeft, this.Height );
+					graphics.DrawLine( m_PenCyan, 0, boundsTop, this.Width, boundsTop );
+					graphics.DrawLine( m_PenCyan, boundsRight, 0, boundsRight, this.Height );
+					graphics.DrawLine( m_PenCyan, 0, boundsBottom, this.Width, boundsBottom );
 				}
 			}
 		}

@@ -14,15 +14,15 @@ namespace FramesetViewer
   /// </summary>
   public class FrameView : System.Windows.Forms.Form
   {
-    private System.Windows.Forms.MainMenu mainMenu1;
-    private System.Windows.Forms.MenuItem menuItem1;
-    private System.Windows.Forms.MenuItem menuItem2;
-    private System.Windows.Forms.MenuItem menuItem3;
-    private System.Windows.Forms.MenuItem menuItem4;
-    private System.Windows.Forms.MenuItem menuItem5;
-    private System.Windows.Forms.MenuItem menuItem6;
+    private System.Windows.Forms.MainMenu mainMenu;
+    private System.Windows.Forms.MenuItem item_File;
+    private System.Windows.Forms.MenuItem item_Open;
+    private System.Windows.Forms.MenuItem item_OpenSimple;
+    private System.Windows.Forms.MenuItem item_OpenPazera;
+    private System.Windows.Forms.MenuItem item_Separator;
+    private System.Windows.Forms.MenuItem item_Exit;
     private System.Windows.Forms.OpenFileDialog dlg_OpenImage;
-    private System.Windows.Forms.MenuItem menuItem7;
+    private System.Windows.Forms.MenuItem item_View;
     private System.Windows.Forms.MenuItem item_ShowGuides;
 		private System.Windows.Forms.Panel pnl_Frames;
 		private System.Windows.Forms.Panel pnl_FrameView;
@@ -31,17 +31,17 @@ namespace FramesetViewer
 		private System.Windows.Forms.GroupBox grp_CurrentFrame;
 		private System.Windows.Forms.GroupBox grp_FrameList;
 		private System.Windows.Forms.Panel pnl_Contents;
-		private System.Windows.Forms.Panel panel1;
+		private System.Windows.Forms.Panel pnl_CurrentFrame;
 		private System.Windows.Forms.Panel pnl_FrameViewTools;
 		private System.Windows.Forms.ToolBar tlb_FrameView;
-		private System.Windows.Forms.Panel panel2;
+		private System.Windows.Forms.Panel pnl_FramesTools;
 		private System.Windows.Forms.ToolBar tlb_Frames;
-		private System.Windows.Forms.Panel panel3;
+		private System.Windows.Forms.Panel pnl_FrameList;
 		private System.Windows.Forms.ImageList iml_Frames;
 		private System.Windows.Forms.ToolBarButton tbb_AddFrame;
-		private System.Windows.Forms.MenuItem menuItem8;
-		private System.Windows.Forms.MenuItem menuItem9;
-		private System.Windows.Forms.MenuItem menuItem10;
+		private System.Windows.Forms.MenuItem item_Save;
+		private System.Windows.Forms.MenuItem item_SaveSimple;
+		private System.Windows.Forms.MenuItem item_SavePazera;
 		private System.Windows.Forms.ToolBarButton tbb_FrameUp;
 		private System.Windows.Forms.ToolBarButton tbb_FrameDown;
 		private System.Windows.Forms.ToolBarButton tbb_DeleteFrame;
@@ -91,24 +91,24 @@ namespace FramesetViewer
     {
 			this.components = new System.ComponentModel.Container();
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FrameView));
-			this.mainMenu1 = new System.Windows.Forms.MainMenu();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
-			this.menuItem4 = new System.Windows.Forms.MenuItem();
-			this.menuItem8 = new System.Windows.Forms.MenuItem();
-			this.menuItem9 = new System.Windows.Forms.MenuItem();
-			this.menuItem10 = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
-			this.menuItem6 = new System.Windows.Forms.MenuItem();
-			this.menuItem7 = new System.Windows.Forms.MenuItem();
+			this.mainMenu = new System.Windows.Forms.MainMenu();
+			this.item_File = new System.Windows.Forms.MenuItem();
+			this.item_Open = new System.Windows.Forms.MenuItem();
+			this.item_OpenSimple = new System.Windows.Forms.MenuItem();
+			this.item_OpenPazera = new System.Windows.Forms.MenuItem();
+			this.item_Save = new System.Windows.Forms.MenuItem();
+			this.item_SaveSimple = new System.Windows.Forms.MenuItem();
+			this.item_SavePazera = new System.Windows.Forms.MenuItem();
+			this.item_Separator = new System.Windows.Forms.MenuItem();
+			this.item_Exit = new System.Windows.Forms.MenuItem();
+			this.item_View = new System.Windows.Forms.MenuItem();
 			this.item_ShowGuides = new System.Windows.Forms.MenuItem();
 			this.dlg_OpenImage = new System.Windows.Forms.OpenFileDialog();
 			this.pnl_Frames = new System.Windows.Forms.Panel();
-			this.panel3 = new System.Windows.Forms.Panel();
+			this.pnl_FrameList = new System.Windows.Forms.Panel();
 			this.grp_FrameList = new System.Windows.Forms.GroupBox();
 			this.lst_FrameList = new System.Windows.Forms.ListBox();
-			this.panel2 = new System.Windows.Forms.Panel();
+			this.pnl_FramesTools = new System.Windows.Forms.Panel();
 			this.tlb_Frames = new System.Windows.Forms.ToolBar();
 			this.tbb_AddFrame = new System.Windows.Forms.ToolBarButton();
 			this.tbb_FrameUp = new System.Windows.Forms.ToolBarButton();
@@ -117,7 +117,7 @@ namespace FramesetViewer
 			this.tbb_ApplyAnchor = new System.Windows.Forms.ToolBarButton();
 			this.iml_Frames = new System.Windows.Forms.ImageList(this.components);
 			this.pnl_FrameView = new System.Windows.Forms.Panel();
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.pnl_CurrentFrame = new System.Windows.Forms.Panel();
 			this.grp_CurrentFrame = new System.Windows.Forms.GroupBox();
 			this.m_FramePanel = new FramePanel();
 			this.pnl_FrameViewTools = new System.Windows.Forms.Panel();
@@ -129,90 +129,90 @@ namespace FramesetViewer
 			this.dlg_SaveFrameset = new System.Windows.Forms.SaveFileDialog();
 			this.item_SetBackground = new System.Windows.Forms.MenuItem();
 			this.pnl_Frames.SuspendLayout();
-			this.panel3.SuspendLayout();
+			this.pnl_FrameList.SuspendLayout();
 			this.grp_FrameList.SuspendLayout();
-			this.panel2.SuspendLayout();
+			this.pnl_FramesTools.SuspendLayout();
 			this.pnl_FrameView.SuspendLayout();
-			this.panel1.SuspendLayout();
+			this.pnl_CurrentFrame.SuspendLayout();
 			this.grp_CurrentFrame.SuspendLayout();
 			this.pnl_FrameViewTools.SuspendLayout();
 			this.pnl_Contents.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// mainMenu1
+			// mainMenu
 			// 
-			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																				this.menuItem1,
-																				this.menuItem7});
+			this.mainMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																				this.item_File,
+																				this.item_View});
 			// 
-			// menuItem1
+			// item_File
 			// 
-			this.menuItem1.Index = 0;
-			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																				this.menuItem2,
-																				this.menuItem8,
-																				this.menuItem5,
-																				this.menuItem6});
-			this.menuItem1.Text = "File";
+			this.item_File.Index = 0;
+			this.item_File.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																				this.item_Open,
+																				this.item_Save,
+																				this.item_Separator,
+																				this.item_Exit});
+			this.item_File.Text = "File";
 			// 
-			// menuItem2
+			// item_Open
 			// 
-			this.menuItem2.Index = 0;
-			this.menuItem2.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																				this.menuItem3,
-																				this.menuItem4});
-			this.menuItem2.Text = "Open";
+			this.item_Open.Index = 0;
+			this.item_Open.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																				this.item_OpenSimple,
+																				this.item_OpenPazera});
+			this.item_Open.Text = "Open";
 			// 
-			// menuItem3
+			// item_OpenSimple
 			// 
-			this.menuItem3.Index = 0;
-			this.menuItem3.Text = "Simple Frameset";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+			this.item_OpenSimple.Index = 0;
+			this.item_OpenSimple.Text = "Simple Frameset";
+			this.item_OpenSimple.Click += new System.EventHandler(this.item_OpenSimple_Click);
 			// 
-			// menuItem4
+			// item_OpenPazera
 			// 
-			this.menuItem4.Index = 1;
-			this.menuItem4.Text = "Pazera Frameset";
-			this.menuItem4.Click += new System.EventHandler(this.menuItem4_Click);
+			this.item_OpenPazera.Index = 1;
+			this.item_OpenPazera.Text = "Pazera Frameset";
+			this.item_OpenPazera.Click += new System.EventHandler(this.item_OpenPazera_Click);
 			// 
-			// menuItem8
+			// item_Save
 			// 
-			this.menuItem8.Index = 1;
-			this.menuItem8.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																				this.menuItem9,
-																				this.menuItem10});
-			this.menuItem8.Text = "Save";
+			this.item_Save.Index = 1;
+			this.item_Save.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																				this.item_SaveSimple,
+																				this.item_SavePazera});
+			this.item_Save.Text = "Save";
 			// 
-			// menuItem9
+			// item_SaveSimple
 			// 
-			this.menuItem9.Enabled = false;
-			this.menuItem9.Index = 0;
-			this.menuItem9.Text = "As Simple Frameset";
+			this.item_SaveSimple.Enabled = false;
+			this.item_SaveSimple.Index = 0;
+			this.item_SaveSimple.Text = "As Simple Frameset";
 			// 
-			// menuItem10
+			// item_SavePazera
 			// 
-			this.menuItem10.Index = 1;
-			this.menuItem10.Text = "As Pazera Frameset";
-			this.menuItem10.Click += new System.EventHandler(this.menuItem10_Click);
+			this.item_SavePazera.Index = 1;
+			this.item_SavePazera.Text = "As Pazera Frameset";
+			this.item_SavePazera.Click += new System.EventHandler(this.item_SavePazera_Click);
 			// 
-			// menuItem5
+			// item_Separator
 			// 
-			this.menuItem5.Index = 2;
-			this.menuItem5.Text = "-";
+			this.item_Separator.Index = 2;
+			this.item_Separator.Text = "-";
 			// 
-			// menuItem6
+			// item_Exit
 			// 
-			this.menuItem6.Index = 3;
-			this.menuItem6.Text = "Exit";
-			this.menuItem6.Click += new System.EventHandler(this.menuItem6_Click);
+			this.item_Exit.Index = 3;
+			this.item_Exit.Text = "Exit";
+			this.item_Exit.Click += new System.EventHandler(this.item_Exit_Click);
 			// 
-			// menuItem7
+			// item_View
 			// 
-			this.menuItem7.Index = 1;
-			this.menuItem7.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.item_View.Index = 1;
+			this.item_View.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																				this.item_SetBackground,
 																				this.item_ShowGuides});
-			this.menuItem7.Text = "View";
+			this.item_View.Text = "View";
 			// 
 			// item_ShowGuides
 			// 
@@ -227,22 +227,22 @@ namespace FramesetViewer
 			// 
 			// pnl_Frames
 			// 
-			this.pnl_Frames.Controls.Add(this.panel3);
-			this.pnl_Frames.Controls.Add(this.panel2);
+			this.pnl_Frames.Controls.Add(this.pnl_FrameList);
+			this.pnl_Frames.Controls.Add(this.pnl_FramesTools);
 			this.pnl_Frames.Dock = System.Windows.Forms.DockStyle.Left;
 			this.pnl_Frames.Location = new System.Drawing.Point(0, 0);
 			this.pnl_Frames.Name = "pnl_Frames";
 			this.pnl_Frames.Size = new System.Drawing.Size(200, 421);
 			this.pnl_Frames.TabIndex = 2;
 			// 
-			// panel3
+			// pnl_FrameList
 			// 
-			this.panel3.Controls.Add(this.grp_FrameList);
-			this.panel3.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panel3.Location = new System.Drawing.Point(0, 24);
-			this.panel3.Name = "panel3";
-			this.panel3.Size = new System.Drawing.Size(200, 397);
-			this.panel3.TabIndex = 5;
+			this.pnl_FrameList.Controls.Add(this.grp_FrameList);
+			this.pnl_FrameList.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.pnl_FrameList.Location = new System.Drawing.Point(0, 24);
+			this.pnl_FrameList.Name = "pnl_FrameList";
+			this.pnl_FrameList.Size = new System.Drawing.Size(200, 397);
+			this.pnl_FrameList.TabIndex = 5;
 			// 
 			// grp_FrameList
 			// 
@@ -264,14 +264,14 @@ namespace FramesetViewer
 			this.lst_FrameList.TabIndex = 2;
 			this.lst_FrameList.SelectedIndexChanged += new System.EventHandler(this.lst_FrameList_SelectedIndexChanged);
 			// 
-			// panel2
+			// pnl_FramesTools
 			// 
-			this.panel2.Controls.Add(this.tlb_Frames);
-			this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panel2.Location = new System.Drawing.Point(0, 0);
-			this.panel2.Name = "panel2";
-			this.panel2.Size = new System.Drawing.Size(200, 24);
-			this.panel2.TabIndex = 4;
+			this.pnl_FramesTools.Controls.Add(this.tlb_Frames);
+			this.pnl_FramesTools.Dock = System.Windows.Forms.DockStyle.Top;
+			this.pnl_FramesTools.Location = new System.Drawing.Point(0, 0);
+			this.pnl_FramesTools.Name = "pnl_FramesTools";
+			this.pnl_FramesTools.Size = new System.Drawing.Size(200, 24);
+			this.pnl_FramesTools.TabIndex = 4;
 			// 
 			// tlb_Frames
 			// 
@@ -328,7 +328,7 @@ namespace FramesetViewer
 			// 
 			// pnl_FrameView
 			// 
-			this.pnl_FrameView.Controls.Add(this.panel1);
+			this.pnl_FrameView.Controls.Add(this.pnl_CurrentFrame);
 			this.pnl_FrameView.Controls.Add(this.pnl_FrameViewTools);
 			this.pnl_FrameView.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.pnl_FrameView.Location = new System.Drawing.Point(200, 0);
@@ -336,14 +336,14 @@ namespace FramesetViewer
 			this.pnl_FrameView.Size = new System.Drawing.Size(428, 421);
 			this.pnl_FrameView.TabIndex = 3;
 			// 
-			// panel1
+			// pnl_CurrentFrame
 			// 
-			this.panel1.Controls.Add(this.grp_CurrentFrame);
-			this.panel1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.panel1.Location = new System.Drawing.Point(0, 24);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(428, 397);
-			this.panel1.TabIndex = 6;
+			this.pnl_CurrentFrame.Controls.Add(this.grp_CurrentFrame);
+			this.pnl_CurrentFrame.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.pnl_CurrentFrame.Location = new System.Drawing.Point(0, 24);
+			this.pnl_CurrentFrame.Name = "pnl_CurrentFrame";
+			this.pnl_CurrentFrame.Size = new System.Drawing.Size(428, 397);
+			this.pnl_CurrentFrame.TabIndex = 6;
 			// 
 			// grp_CurrentFrame
 			// 
@@ -437,15 +437,15 @@ namespace FramesetViewer
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(632, 425);
 			this.Controls.Add(this.pnl_Contents);
-			this.Menu = this.mainMenu1;
+			this.Menu = this.mainMenu;
 			this.Name = "FrameView";
 			this.Text = "Frame View";
 			this.pnl_Frames.ResumeLayout(false);
-			this.panel3.ResumeLayout(false);
+			this.pnl_FrameList.ResumeLayout(false);
 			this.grp_FrameList.ResumeLayout(false);
-			this.panel2.ResumeLayout(false);
+			this.pnl_FramesTools.ResumeLayout(false);
 			this.pnl_FrameView.ResumeLayout(false);
-			this.panel1.ResumeLayout(false);
+			this.pnl_CurrentFrame.ResumeLayout(false);
 			this.grp_CurrentFrame.ResumeLayout(false);
 			this.pnl_FrameViewTools.ResumeLayout(false);
 			this.pnl_Contents.ResumeLayout(false);
@@ -454,17 +454,17 @@ namespace FramesetViewer
 		}
 		#endregion
 
-		private void menuItem4_Click(object sender, System.EventArgs e)
+		private void item_OpenPazera_Click(object sender, System.EventArgs e)
 		{
 			this.LoadFrameset(GetLoadImageName(), new PazeraFramesetProvider());
 		}
 
-    private void menuItem3_Click(object sender, System.EventArgs e)
+    private void item_OpenSimple_Click(object sender, System.EventArgs e)
     {
       this.LoadFrameset(GetLoadImageName(), new SimpleFramesetProvider());
     }
 
-		private void menuItem10_Click(object sender, System.EventArgs e)
+		private void item_SavePazera_Click(object sender, System.EventArgs e)
 		{
 			this.SaveFrameset(GetSaveImageName(), new PazeraFramesetProvider());
 		}
@@ -502,7 +502,7 @@ namespace FramesetViewer
       }
     }
 
-    private void menuItem6_Click(object sender, System.EventArgs e)
+    private void item_Exit_Click(object sender, System.EventArgs e)
     {
       System.Windows.Forms.Application.Exit();
     }
