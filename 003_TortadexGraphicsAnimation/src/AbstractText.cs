@@ -40,9 +40,6 @@ namespace Tortadex.Graphics.Animation
 		/// </summary>
 		public AbstractText(System.String text, Color c, Font f)
 		{
-			mText = null;
-			mColor = Color.Black;
-			mFont = null;
 			mText = text;
 			mColor = c;
 			mFont = f;

@@ -15,30 +15,29 @@ namespace Tortadex.Graphics.Animation
 	{
 		public virtual void fillFrameset(Frameset frameSet, Bitmap source)
 		{
-			PazeraFramesetProvider parent = this;
-			ControlColors controlColors = new ControlColors(this, source);
-			System.Collections.IList vertical = parent.findVerticalBounds(source, controlColors);
-			System.Collections.IList horizontal = parent.findHorizontalBounds(source, controlColors);
+			ControlColors controlColors = new ControlColors(source);
+			System.Collections.IList vertical = findVerticalBounds(source, controlColors);
+			System.Collections.IList horizontal = findHorizontalBounds(source, controlColors);
 			// Grid cells lie between consecutive bound-coloured columns on row 0 and rows on
 			// column 0.
-			System.Collections.IList rectangles = parent.boundsToRectangles(horizontal, vertical);
+			System.Collections.IList rectangles = boundsToRectangles(horizontal, vertical);
 
 			System.Collections.IEnumerator it = rectangles.GetEnumerator();
 			while (it.MoveNext())
 			{
 				System.Drawing.Rectangle rect = (System.Drawing.Rectangle)it.Current;
 
-				System.Drawing.Rectangle realRect = parent.findRealBounds(source, controlColors, rect);
+				System.Drawing.Rectangle realRect = findRealBounds(source, controlColors, rect);
 				// Cells with no inside-colour marker are skipped.
 				if (realRect.Width < 1 || realRect.Height < 1)
 					continue;
 
 				// The anchor is found in the cell, then made relative to the cropped frame.
-				System.Drawing.Point anchor = parent.findAnchor(source, controlColors, rect);
+				System.Drawing.Point anchor = findAnchor(source, controlColors, rect);
 				anchor.X -= realRect.X;
 				anchor.Y -= realRect.Y;
 
-				System.Drawing.Bitmap frameMap = parent.extractFrame(source, controlColors, realRect);
+				System.Drawing.Bitmap frameMap = extractFrame(source, controlColors, realRect);
 				// Bound-coloured pixels become transparent.
 				frameMap.MakeTransparent(controlColors.bound);
 				
@@ -128,7 +127,6 @@ namespace Tortadex.Graphics.Animation
 
 		private System.Collections.IList findVerticalBounds (Bitmap source, ControlColors colors)
 		{
-			PazeraFramesetProvider parent = this;
 			System.Collections.IList result = new System.Collections.ArrayList();
 			System.Int32 width = source.Width;
 
@@ -136,8 +134,8 @@ namespace Tortadex.Graphics.Animation
 			{
 				// The loop jumps to each marker column; the final entry is the width when no more
 				// markers exist, closing the last cell.
-				it = parent.firstHorizontalInstance(source, colors.bound, it, width, 0);
-				result.Add(System.Convert.ToInt32(it));
+				it = firstHorizontalInstance(source, colors.bound, it, width, 0);
+				result.Add(it);
 			}
 			
 			return result;
@@ -145,14 +143,13 @@ namespace Tortadex.Graphics.Animation
 		
 		private System.Collections.IList findHorizontalBounds (Bitmap source, ControlColors colors)
 		{
-			PazeraFramesetProvider parent = this;
 			System.Collections.IList result = new System.Collections.ArrayList();
 			System.Int32 height = source.Height;
 			
 			for (int it = 0; it < height; it ++)
 			{
-				it = parent.firstVerticalInstance(source, colors.bound, it, height, 0);
-				result.Add(System.Convert.ToInt32(it));
+				it = firstVerticalInstance(source, colors.bound, it, height, 0);
+				result.Add(it);
 			}
 			
 			return result;
@@ -190,10 +187,10 @@ namespace Tortadex.Graphics.Animation
 			{
 				for (int b = 0; b < vertical.Count - 1; b ++)
 				{
-					System.Int32 left = ((System.Int32)(System.Int32)vertical[b]);
-					System.Int32 right = ((System.Int32)(System.Int32)vertical[b+1]);
-					System.Int32 top = ((System.Int32)(System.Int32)horizontal[a]);
-					System.Int32 bottom = ((System.Int32)(System.Int32)horizontal[a+1]);
+					System.Int32 left = (System.Int32)vertical[b];
+					System.Int32 right = (System.Int32)vertical[b+1];
+					System.Int32 top = (System.Int32)horizontal[a];
+					System.Int32 bottom = (System.Int32)horizontal[a+1];
 					ret.Add(new System.Drawing.Rectangle(left, top, right - left, 
 						bottom - top));
 				}
@@ -205,14 +202,13 @@ namespace Tortadex.Graphics.Animation
 		private System.Drawing.Point findAnchor (Bitmap source, ControlColors
 			colors, System.Drawing.Rectangle reference)
 		{
-			PazeraFramesetProvider parent = this;
 			// The anchor x comes from the cell's top row, the y from its left column; with no
 			// marker each equals the far edge.
-			System.Int32 x = parent.firstHorizontalInstance(source, colors.anchor, 
+			System.Int32 x = firstHorizontalInstance(source, colors.anchor, 
 				reference.Left, 
 				reference.Right, 
 				reference.Top);
-			System.Int32 y = parent.firstVerticalInstance(source, colors.anchor,
+			System.Int32 y = firstVerticalInstance(source, colors.anchor,
 				reference.Top, 
 				reference.Bottom, 
 				reference.Left);
@@ -233,22 +229,21 @@ namespace Tortadex.Graphics.Animation
 		private System.Drawing.Rectangle findRealBounds (Bitmap source, ControlColors colors, 
 			System.Drawing.Rectangle reference)
 		{
-			PazeraFramesetProvider parent = this;
 			// Inside starts the frame and the next outside marker ends it, both read on the cell's
 			// top row and left column.
-			System.Int32 left = parent.firstHorizontalInstance(source, colors.inside, 
+			System.Int32 left = firstHorizontalInstance(source, colors.inside, 
 				reference.Left, 
 				reference.Right, 
 				reference.Top);
-			System.Int32 top = parent.firstVerticalInstance(source, colors.inside,
+			System.Int32 top = firstVerticalInstance(source, colors.inside,
 				reference.Top, 
 				reference.Bottom, 
 				reference.Left);
-			System.Int32 right = parent.firstHorizontalInstance(source, colors.outside, 
+			System.Int32 right = firstHorizontalInstance(source, colors.outside, 
 				left, 
 				reference.Right, 
 				reference.Top);
-			System.Int32 bottom = parent.firstVerticalInstance(source, 
+			System.Int32 bottom = firstVerticalInstance(source, 
 				colors.outside,
 				top,
 				reference.Bottom, 
@@ -266,7 +261,7 @@ namespace Tortadex.Graphics.Animation
 			public System.Drawing.Color anchor;
 			public System.Drawing.Color outside;
 			
-			public ControlColors(PazeraFramesetProvider b, Bitmap img)
+			public ControlColors(Bitmap img)
 			{
 				System.Int32 width = img.Width;
 				// The sheet needs at least four rows, or GetPixel throws.

@@ -48,25 +48,24 @@ namespace Tortadex.Graphics.Animation
 		
 		public override void Render(Rectangle destination, IRenderParameters parameters)
 		{
-			System.Int32 iX = 0;
-			// The counter iX walks rows and iY columns despite their names.
-			while (iX < GridSize.Height)
+			System.Int32 row = 0;
+			while (row < GridSize.Height)
 			{
-				System.Int32 currentY = ChildRenderable.GetSize().Height * iX;
+				System.Int32 currentY = ChildRenderable.GetSize().Height * row;
 				// Offsets are added and then removed, so each row and column starts from the
 				// original destination.
 				destination.Y = destination.Y + currentY;
-				System.Int32 iY = 0;
-				while (iY < GridSize.Width)
+				System.Int32 column = 0;
+				while (column < GridSize.Width)
 				{
-					System.Int32 currentX = ChildRenderable.GetSize().Width * iY;
+					System.Int32 currentX = ChildRenderable.GetSize().Width * column;
 					destination.X += currentX;
 					ChildRenderable.Render(destination, parameters);
 					destination.X -= currentX;
-					iY++;
+					column++;
 				}
 				destination.Y -= currentY;
-				iX++;
+				row++;
 			}
 		}
 	}
