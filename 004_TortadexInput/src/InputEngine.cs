@@ -15,7 +15,7 @@ namespace Tortadex.Input {
 
         private InputSettings settings = InputSettings.Instance;
         
-        private Control controller = null;
+        private Control owner = null;
         
         private Device keyboard = null;
         private Device mouse = null;
@@ -59,7 +59,7 @@ namespace Tortadex.Input {
         // Initializing the input devices
         //
         public void Initialize(Control owner) {
-            controller = owner;
+            this.owner = owner;
             InitDevices();
             ConfigureDevices();
         }

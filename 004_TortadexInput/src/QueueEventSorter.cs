@@ -30,7 +30,7 @@ namespace Tortadex.Input
 			foreach (Key key in events)
 			{
 				currentKeydownList.Add(key.ToString());
-				if (currentKeyboardDownList.Contains(key.ToString()))
+				if (previousKeyboardDownList.Contains(key.ToString()))
 				{
 					queue.Add(new KeyboardButtonPressEvent(key.ToString(), false, true, false));
 				}
@@ -39,20 +39,20 @@ namespace Tortadex.Input
 					// Adding the key to the previous-frame list here is harmless: that list is
 					// replaced by the new list at the end, so it only changes which keys the
 					// release loop checks, and this key is not released.
-					currentKeyboardDownList.Add(key.ToString());
+					previousKeyboardDownList.Add(key.ToString());
 					queue.Add(new KeyboardButtonPressEvent(key.ToString(), true, false, false));
 				}
 			}
 			// Runs after the press loop so that any key held last frame but absent now yields
 			// exactly one release event; the new list then becomes the baseline.
-			foreach (string key in currentKeyboardDownList)
+			foreach (string key in previousKeyboardDownList)
 			{
 				if (!currentKeydownList.Contains(key))
 				{
 					queue.Add(new KeyboardButtonPressEvent(key, false, false, true));
 				}
 			}
-			currentKeyboardDownList = currentKeydownList;
+			previousKeyboardDownList = currentKeydownList;
 			return queue;
 		}
 
@@ -70,25 +70,25 @@ namespace Tortadex.Input
 				if (events[i] != 0)
 				{
 					currentMousedownList.Add(mouseButton);
-					if (currentMouseDownList.Contains(mouseButton))
+					if (previousMouseDownList.Contains(mouseButton))
 					{
 						queue.Add(new MouseButtonPressEvent(mouseButton, false, true, false));
 					}
 					else
 					{
-						currentMouseDownList.Add(mouseButton);
+						previousMouseDownList.Add(mouseButton);
 						queue.Add(new MouseButtonPressEvent(mouseButton, true, false, false));
 					}
 				}
 			}
-			foreach (string key in currentMouseDownList)
+			foreach (string key in previousMouseDownList)
 			{
 				if (!currentMousedownList.Contains(key))
 				{
 					queue.Add(new MouseButtonPressEvent(key, false, false, true));
 				}
 			}
-			currentMouseDownList = currentMousedownList;
+			previousMouseDownList = currentMousedownList;
 			return queue;
 		}
 
@@ -105,25 +105,25 @@ namespace Tortadex.Input
 				if (events[i] != 0)
 				{
 					currentJoystickdownList.Add(joystickButton);
-					if (currentJoystickDownList.Contains(joystickButton))
+					if (previousJoystickDownList.Contains(joystickButton))
 					{
 						queue.Add(new JoystickButtonPressEvent(joystickButton, false, true, false));
 					}
 					else
 					{
-						currentJoystickDownList.Add(joystickButton);
+						previousJoystickDownList.Add(joystickButton);
 						queue.Add(new JoystickButtonPressEvent(joystickButton, true, false, false));
 					}					
 				}
 			}
-			foreach (string key in currentJoystickDownList)
+			foreach (string key in previousJoystickDownList)
 			{
 				if (!currentJoystickdownList.Contains(key))
 				{
 					queue.Add(new JoystickButtonPressEvent(key, false, false, true));
 				}
 			}
-			currentJoystickDownList = currentJoystickdownList;
+			previousJoystickDownList = currentJoystickdownList;
 			return queue;
 		}
 
@@ -158,9 +158,9 @@ namespace Tortadex.Input
 		/// <remarks>    
 		/// 這個欄位紀錄了每一個因為KeyUp Event出現而必須被再度丟入佇列中標記為Hold Event的按鍵。    
 		/// </remarks>
-		private ArrayList currentKeyboardDownList = new ArrayList();
-		private ArrayList currentMouseDownList = new ArrayList();
-		private ArrayList currentJoystickDownList = new ArrayList();
+		private ArrayList previousKeyboardDownList = new ArrayList();
+		private ArrayList previousMouseDownList = new ArrayList();
+		private ArrayList previousJoystickDownList = new ArrayList();
 
 		#endregion
 	}
