@@ -18,12 +18,12 @@ namespace Tortadex.Logic
         protected DateTime dtBirthDate;
 
         //values locating the actual bitmap/image
-        private GraphicsAni.FramesetAnimation sAnimation = null;
+        private GraphicsAni.FramesetAnimation mAnimation = null;
 
         public GraphicsAni.FramesetAnimation Animation
         {
-            get { return sAnimation; }
-            set { sAnimation = value; }
+            get { return mAnimation; }
+            set { mAnimation = value; }
         }
 
         /// <summary>
@@ -262,13 +262,13 @@ namespace Tortadex.Logic
         public void SetAnimation(string id, GraphicsAni.AnimationType t, int delay)
         {
             //If the animation is null, create a new one
-            if (this.sAnimation == null)
+            if (this.mAnimation == null)
 			{
-				this.sAnimation = new GraphicsAni.FramesetAnimation();
+				this.mAnimation = new GraphicsAni.FramesetAnimation();
 			}
-            this.sAnimation.FramesetPath = id;
-            this.sAnimation.AnimationType = t;
-            this.sAnimation.AnimationDelay = delay;
+            this.mAnimation.FramesetPath = id;
+            this.mAnimation.AnimationType = t;
+            this.mAnimation.AnimationDelay = delay;
         }
 		
 		public void PrintPhysicsObject()

@@ -114,7 +114,7 @@ namespace Tortadex.Logic.GameEngine
 				DateTime beforeUpdate = DateTime.Now;
 				// With the defaults this is 22 / 1.0 = 22 ms; a timescale of 2 gives 11 ms, and
 				// 0.5 gives 44 ms.
-				int updateTime = (int)((float)GameSettings.Instance.sv_updateRate/GameSettings.Instance.sv_timescale);
+				int updateTime = (int)(GameSettings.Instance.sv_updateRate/GameSettings.Instance.sv_timescale);
         
 				if(iDoRun > 0) //we are not paused
 				{

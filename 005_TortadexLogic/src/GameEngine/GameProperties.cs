@@ -3,7 +3,7 @@ using System;
 namespace Tortadex.Logic.GameEngine
 {
 	/// <summary>
-	/// Holds engine wide gam eproperties.
+	/// Holds engine wide game properties.
 	/// </summary>
 	public class GameProperties
 	{

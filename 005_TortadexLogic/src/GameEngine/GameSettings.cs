@@ -18,7 +18,7 @@ namespace Tortadex.Logic.GameEngine
 		/// cast is undefined, and negative values make the interval negative, so the loop never
 		/// sleeps.
 		/// </summary>
-		private float iTimeScale = 1.0f;
+		private float fTimeScale = 1.0f;
 		private bool bCheatsEnabled = false;
 		private uint uiMaxParticles = 1000;
 		private uint uiParticleLoadRate = 25;
@@ -95,11 +95,11 @@ namespace Tortadex.Logic.GameEngine
 		{
 			get 
 			{
-				return iTimeScale;
+				return fTimeScale;
 			}
 			set
 			{
-				iTimeScale = value;
+				fTimeScale = value;
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace Tortadex.Logic.Physics
         /// between InitialPoint and InitialPoint plus or minus Distance.
         /// </summary>
         private int iDistance;
-        private double iSpeed;
+        private double dSpeed;
         private int iDirection;       
         private Point pntInitial;
         private CollisionBox cb;
@@ -27,8 +27,8 @@ namespace Tortadex.Logic.Physics
 
         public double Speed
         {
-            get { return iSpeed; }
-            set { iSpeed = value; }
+            get { return dSpeed; }
+            set { dSpeed = value; }
         }
 
         public Point InitialPoint

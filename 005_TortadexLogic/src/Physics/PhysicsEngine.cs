@@ -84,7 +84,7 @@ namespace Tortadex.Logic.Physics
                     if (cb == null) break;
 
                     resultBackground = cb.checkAndCollide(p);
-                    if (resultBackground == (int)CollisionBoxDefauts.destroy)
+                    if (resultBackground == (int)CollisionBoxDefaults.destroy)
                     {
                         // Removal here compacts the stage's actorList rather than the
                         // worldObjectList passed in. Each later entry shifts one slot left, and the
@@ -127,7 +127,7 @@ namespace Tortadex.Logic.Physics
                         result = po1.CollisionBox.checkAndCollide(po2);
 
                         //destroy condition
-                        if (result == (int)CollisionBoxDefauts.destroy)
+                        if (result == (int)CollisionBoxDefaults.destroy)
                         {                            
                             // On destroy po1 is shifted out of the array while the foreach is
                             // still running over the same array, so the entry that moves into
@@ -160,7 +160,7 @@ namespace Tortadex.Logic.Physics
                 #region PhysicsObject Specific Update and Updates
                 // A destroyed object gets no position or velocity update on the tick it is
                 // removed.
-                if ((result = po1.specificUpdates()) == (int)CollisionBoxDefauts.destroy)
+                if ((result = po1.specificUpdates()) == (int)CollisionBoxDefaults.destroy)
                 {
                     for (int j = 0; j < GameSettings.Instance.sv_maxActors; j++)
                     {

@@ -169,7 +169,7 @@ namespace Tortadex.Logic.Physics
                     }
                 }
                 else
-                    return (int)CollisionBoxDefauts.destroy;
+                    return (int)CollisionBoxDefaults.destroy;
             }
 
             #region BasicWalkingAnimations
@@ -217,7 +217,7 @@ namespace Tortadex.Logic.Physics
             }
             #endregion
 
-            return (int)CollisionBoxDefauts.none;
+            return (int)CollisionBoxDefaults.none;
         }
         #endregion
     }

@@ -82,7 +82,7 @@ namespace Tortadex.Logic.Physics
                     }
                 }
                 else
-                    return (int)CollisionBoxDefauts.destroy;
+                    return (int)CollisionBoxDefaults.destroy;
             }
 
             #region WalkingAnimations
@@ -118,7 +118,7 @@ namespace Tortadex.Logic.Physics
             }
             #endregion
 
-            return (int)CollisionBoxDefauts.none;
+            return (int)CollisionBoxDefaults.none;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Tortadex.Logic.Physics
 		/// out and the fighter returns to standing.
 		/// </summary>
 		private int iWhipDuration = 25;
-		private int iWhipInterations = 0;
+		private int iWhipIterations = 0;
 		private PhysicsWhip coWhip;
 		private ChildObject coHitSpark;
 		private CollisionBoxWhip cbWhipHit;
@@ -63,7 +63,7 @@ namespace Tortadex.Logic.Physics
 			this.iCurrentConsecutiveJumps = 0;
 
 			this.iWhipDuration = 25;
-			this.iWhipInterations = 0;
+			this.iWhipIterations = 0;
 			this.cbWhipHit.WO = coWhip;
 			this.cbWhipHit.BoundingBox.X = 0;
 			this.cbWhipHit.BoundingBox.Y = 0;
@@ -343,7 +343,7 @@ namespace Tortadex.Logic.Physics
 			//
 			else if (this.ActionState == 8 || this.ActionState == 9)
 			{
-				iWhipInterations++;
+				iWhipIterations++;
 
 				// The whip box raises ShowSpark on a hit; clearing it here shows the spark once
 				// per hit.
@@ -364,7 +364,7 @@ namespace Tortadex.Logic.Physics
 
 				// The disc is spawned on the fifth whip update; the flag is cleared whether or not
 				// a free slot was found, so a throw never retries.
-				if (iWhipInterations == 5 && bThrowingCD)
+				if (iWhipIterations == 5 && bThrowingCD)
 				{
 					int i = 0;
 					for (; i < (int)GameSettings.Instance.sv_maxActors; i++)
@@ -424,7 +424,7 @@ namespace Tortadex.Logic.Physics
 
 				// From the fifteenth update the live hit box is placed in front of the facing
 				// side; before that the 1x1 box is in use.
-				if (iWhipInterations == 15)
+				if (iWhipIterations == 15)
 				{
 					if (this.ActionState == 8)
 					{
@@ -439,12 +439,12 @@ namespace Tortadex.Logic.Physics
 
 				// With a duration of 25, the whip hits for about ten updates (15 to 25) before the
 				// box is swapped for the 1x1 one.
-				if (iWhipInterations >= iWhipDuration)
+				if (iWhipIterations >= iWhipDuration)
 				{
 					this.coWhip.CollisionBox = cbWhipNoHit;
 					this.RemoveChildObject(coHitSpark);
 					this.RemoveChildObject(coWhip);
-					iWhipInterations = 0;
+					iWhipIterations = 0;
 					if (this.ActionState == 9)
 					{
 						this.ActionState = 1;

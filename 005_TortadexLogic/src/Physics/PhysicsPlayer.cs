@@ -16,7 +16,7 @@ namespace Tortadex.Logic.Physics
         /// Number of ticks a dead object keeps flashing before it is destroyed.
         /// </summary>
         private int iDeathIterationLimit;
-        private int iDeathInterationCount;
+        private int iDeathIterationCount;
 
         #region Properties
 
@@ -46,8 +46,8 @@ namespace Tortadex.Logic.Physics
 
         public int DeathIterationCount
         {
-            get { return iDeathInterationCount; }
-            set { iDeathInterationCount = value; }
+            get { return iDeathIterationCount; }
+            set { iDeathIterationCount = value; }
         }
 
         public bool StopWalking

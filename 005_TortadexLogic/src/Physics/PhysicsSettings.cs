@@ -51,8 +51,8 @@ namespace Tortadex.Logic.Physics
 		/// replaced at runtime.
 		/// </summary>
 		private static PhysicsSettings instance = new PhysicsSettings();
-		private Vector fTerminalVelocity;
-		private Vector fGravity;
+		private Vector vecTerminalVelocity;
+		private Vector vecGravity;
 		private Vector vecMercGravity;
 		private System.Drawing.Color cWhite;
 		private System.Drawing.Color cYellow;
@@ -95,7 +95,7 @@ namespace Tortadex.Logic.Physics
 			}
 		}
 
-		public float JumpForwarVelocity
+		public float JumpForwardVelocity
 		{
 			get
 			{
@@ -227,11 +227,11 @@ namespace Tortadex.Logic.Physics
 		{
 			get
 			{
-				return this.fTerminalVelocity;
+				return this.vecTerminalVelocity;
 			}
 			set
 			{
-				this.fTerminalVelocity = value;
+				this.vecTerminalVelocity = value;
 			}
 		}
 
@@ -239,11 +239,11 @@ namespace Tortadex.Logic.Physics
 		{
 			get
 			{
-				return this.fGravity;
+				return this.vecGravity;
 			}
 			set
 			{
-				this.fGravity = value;
+				this.vecGravity = value;
 			}
 		}
 
@@ -261,15 +261,15 @@ namespace Tortadex.Logic.Physics
 
 		private PhysicsSettings()
 		{
-			this.fGravity = new Vector();
+			this.vecGravity = new Vector();
 			this.vecMercGravity = new Vector();
 			// Fighter gravity is 4 per update while the base gravity below is 0, so falling tests
 			// against sv_gravity.j fire on any downward speed.
 			this.vecMercGravity.j = 4;
 
-			this.fTerminalVelocity = new Vector();
-			this.fGravity.j = 0;
-			this.fTerminalVelocity.j = this.fTerminalVelocity.i = this.fTerminalVelocity.k = 30;
+			this.vecTerminalVelocity = new Vector();
+			this.vecGravity.j = 0;
+			this.vecTerminalVelocity.j = this.vecTerminalVelocity.i = this.vecTerminalVelocity.k = 30;
 			this.cWhite  = System.Drawing.Color.White;
 			this.cRed    = System.Drawing.Color.Red;
 			this.cGreen  = System.Drawing.Color.Green;

@@ -50,7 +50,7 @@ namespace Tortadex.Logic.Physics
 	/// <summary>
 	/// What a collision or specificUpdates asks of the PhysicsEngine.
 	/// </summary>
-	public enum CollisionBoxDefauts
+	public enum CollisionBoxDefaults
 	{
 		none	= PhysicsSettings.enumActions.DoNothing,
 		destroy	= PhysicsSettings.enumActions.Remove

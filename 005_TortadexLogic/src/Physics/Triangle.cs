@@ -111,17 +111,17 @@ namespace Tortadex.Logic.Physics
             if (this.TriangleBounds.IntersectsWith(rect))
             {
                 int ix1, ix2, ix3, ix4, iy1, iy2, iy3, iy4;
-                PhysicsRectangle r3 = new PhysicsRectangle(this.TriangleBounds.X, 
+                PhysicsRectangle overlap = new PhysicsRectangle(this.TriangleBounds.X, 
                                                     this.TriangleBounds.Y, 
                                                     this.TriangleBounds.Width, 
                                                     this.TriangleBounds.Height);
 
                 // Find out how much the rectangle covers the triangle
-                r3.Intersect(rect);
+                overlap.Intersect(rect);
 
                 // If the area of the intersection is greater than half of the triangle's area,
                 // then a rectangle intersects with it.
-                if (r3.Height * r3.Width >= 
+                if (overlap.Height * overlap.Width >= 
                     (this.TriangleBounds.Height * this.TriangleBounds.Width) / 2f)
                     return true;
                 else
@@ -157,15 +157,15 @@ namespace Tortadex.Logic.Physics
                         hypY = (int)this.P2.y;
 
                     // Corners of the overlap rectangle, clockwise from top-left.
-                    ix1 = r3.X;
-                    iy1 = r3.Y;
-                    ix2 = r3.X + r3.Width;
-                    iy2 = r3.Y;
-                    ix3 = r3.X + r3.Width;
-                    iy3 = r3.Y + r3.Height;
+                    ix1 = overlap.X;
+                    iy1 = overlap.Y;
+                    ix2 = overlap.X + overlap.Width;
+                    iy2 = overlap.Y;
+                    ix3 = overlap.X + overlap.Width;
+                    iy3 = overlap.Y + overlap.Height;
 
-                    ix4 = r3.X;
-                    iy4 = r3.Y + r3.Height;
+                    ix4 = overlap.X;
+                    iy4 = overlap.Y + overlap.Height;
 
                     /****** Check the perpendicular sides of the right triangle
                      * against each corner of the intersection rectangle.

@@ -51,9 +51,9 @@ namespace Tortadex.Logic.Physics
         /// </summary>
         private float getMagnitude()
         {
-            return (float)Math.Sqrt(Math.Pow((double)(this.i), 2) +
-                                    Math.Pow((double)(this.j), 2) +
-                                    Math.Pow((double)(this.k), 2));
+            return (float)Math.Sqrt(Math.Pow(this.i, 2) +
+                                    Math.Pow(this.j, 2) +
+                                    Math.Pow(this.k, 2));
         }
 
         public static Vector operator -(Vector v)
