@@ -26,7 +26,7 @@ namespace Tortadex.SoundEngine
 		private System.Windows.Forms.Button StopAll;
 		private System.Windows.Forms.Button removeOverlay;
 		private System.Windows.Forms.ComboBox overlaySelector;
-		private String PathSoundFile = string.Empty;
+		private String lastFolder = string.Empty;
 		private SoundEngine engine = null;
 		private System.Windows.Forms.Button setNext;
 		private int selectedOverlay = 0;
@@ -34,9 +34,9 @@ namespace Tortadex.SoundEngine
 		[STAThread]
 		public static void Main()
 		{
-			SoundTester form1 = new SoundTester();
+			SoundTester tester = new SoundTester();
 			Console.WriteLine("You are now running the tester program for the SoundEngine of the Tortadex Game Engine");
-			Application.Run(form1);
+			Application.Run(tester);
 		}
 		public SoundTester()
 		{
@@ -324,39 +324,39 @@ namespace Tortadex.SoundEngine
 		}
 		private void musicFileButton_Click(object sender, System.EventArgs e)
 		{
-			OpenFileDialog openFileDialog1 = new OpenFileDialog();
-			openFileDialog1.InitialDirectory = PathSoundFile;
-			openFileDialog1.Filter = "All Files(*.*)|*.*";     
-			if (DialogResult.Cancel == openFileDialog1.ShowDialog())
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.InitialDirectory = lastFolder;
+			openFileDialog.Filter = "All Files(*.*)|*.*";     
+			if (DialogResult.Cancel == openFileDialog.ShowDialog())
 			{
 				return;
 			}
-			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
-			musicFilenameLabel.Text = Path.GetFullPath(openFileDialog1.FileName);
+			lastFolder = Path.GetDirectoryName(Path.GetFullPath(openFileDialog.FileName));
+			musicFilenameLabel.Text = Path.GetFullPath(openFileDialog.FileName);
 		}
 		private void soundFileButton1_Click(object sender, System.EventArgs e)
 		{
-			OpenFileDialog openFileDialog1 = new OpenFileDialog();
-			openFileDialog1.InitialDirectory = PathSoundFile;
-			openFileDialog1.Filter = "Wave files(*.wav)|*.wav";     
-			if (DialogResult.Cancel == openFileDialog1.ShowDialog())
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.InitialDirectory = lastFolder;
+			openFileDialog.Filter = "Wave files(*.wav)|*.wav";     
+			if (DialogResult.Cancel == openFileDialog.ShowDialog())
 			{
 				return;
 			}
-			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
-			soundFilenameLabel1.Text = Path.GetFullPath(openFileDialog1.FileName);
+			lastFolder = Path.GetDirectoryName(Path.GetFullPath(openFileDialog.FileName));
+			soundFilenameLabel1.Text = Path.GetFullPath(openFileDialog.FileName);
 		}
 		private void soundFileButton2_Click(object sender, System.EventArgs e)
 		{
-			OpenFileDialog openFileDialog1 = new OpenFileDialog();
-			openFileDialog1.InitialDirectory = PathSoundFile;
-			openFileDialog1.Filter = "Wave files(*.wav)|*.wav";     
-			if (DialogResult.Cancel == openFileDialog1.ShowDialog())
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.InitialDirectory = lastFolder;
+			openFileDialog.Filter = "Wave files(*.wav)|*.wav";     
+			if (DialogResult.Cancel == openFileDialog.ShowDialog())
 			{
 				return;
 			}
-			PathSoundFile = Path.GetDirectoryName(Path.GetFullPath(openFileDialog1.FileName));
-			soundFilenameLabel2.Text = Path.GetFullPath(openFileDialog1.FileName);
+			lastFolder = Path.GetDirectoryName(Path.GetFullPath(openFileDialog.FileName));
+			soundFilenameLabel2.Text = Path.GetFullPath(openFileDialog.FileName);
 		}
 		private void stopMusicButton_Click(object sender, System.EventArgs e)
 		{
