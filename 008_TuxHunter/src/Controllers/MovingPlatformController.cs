@@ -10,14 +10,14 @@ namespace TuxHunter.Controllers
     /// </summary>
     public class MovingPlatformController : IController
     {
-        public const int MoveFactor = 100;
-        public const float MoveSpeed = 2.0f;
-        public const int MoveFactor2 = 25;
-        public const float MoveSpeed2 = 2.0f;
+        public const int HorizontalMoveFactor = 100;
+        public const float HorizontalMoveSpeed = 2.0f;
+        public const int VerticalMoveFactor = 25;
+        public const float VerticalMoveSpeed = 2.0f;
 
 
-        private int mStepCount = 0;
-        private int mStepCount2 = 0;
+        private int mHorizontalStepCount = 0;
+        private int mVerticalStepCount = 0;
 
         /// <summary>
         /// Each axis uses a counter that runs from -N up to N-1, giving N steps one way and then N
@@ -25,38 +25,38 @@ namespace TuxHunter.Controllers
         /// </summary>
         public void UpdateObject(PhysicsObject obj)
         {
-            if (mStepCount2 < 0)
+            if (mVerticalStepCount < 0)
             {
-                obj.Velocity.j = -MoveSpeed2;
+                obj.Velocity.j = -VerticalMoveSpeed;
             }
             else
             {
-                obj.Velocity.j = MoveSpeed2;
+                obj.Velocity.j = VerticalMoveSpeed;
             }
 
-            mStepCount2++;
-            if (mStepCount2 >= MoveFactor2)
+            mVerticalStepCount++;
+            if (mVerticalStepCount >= VerticalMoveFactor)
             {
                 // The vertical counter wraps to -25, so the velocity alternates between +2 and -2
                 // every 25 steps.
-                mStepCount2 = -MoveFactor2;
+                mVerticalStepCount = -VerticalMoveFactor;
             }
             
-            if (mStepCount < 0)
+            if (mHorizontalStepCount < 0)
             {
-                obj.Velocity.i = -MoveSpeed;
+                obj.Velocity.i = -HorizontalMoveSpeed;
             }
             else
             {
-                obj.Velocity.i = MoveSpeed;
+                obj.Velocity.i = HorizontalMoveSpeed;
             }
 
-            mStepCount++;
-            if (mStepCount >= MoveFactor)
+            mHorizontalStepCount++;
+            if (mHorizontalStepCount >= HorizontalMoveFactor)
             {
                 // The horizontal counter wraps to -100, so the object goes 100 steps each way at
                 // speed 2.
-                mStepCount = -MoveFactor;
+                mHorizontalStepCount = -HorizontalMoveFactor;
             }
         }
     }

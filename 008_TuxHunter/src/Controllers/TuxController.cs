@@ -69,15 +69,15 @@ namespace TuxHunter.Controllers
         {
             int steps = 20;
 
-            SequenceController technesse = new SequenceController();
+            SequenceController whack = new SequenceController();
 
             // MoveBodyDown and MoveBodyUp must use the same steps and pixels so the body comes
             // back to where it started.
-            technesse.AddSubController(new MoveBodyDown(steps, 155));
-            technesse.AddSubController(new DoNothingController(steps));
-            technesse.AddSubController(new MoveBodyUp(steps, 155));
+            whack.AddSubController(new MoveBodyDown(steps, 155));
+            whack.AddSubController(new DoNothingController(steps));
+            whack.AddSubController(new MoveBodyUp(steps, 155));
 
-            return technesse;
+            return whack;
         }
 
         #region Customized subcontrollers

@@ -44,11 +44,11 @@ namespace TuxHunter.GameStates
             // The handler is attached after the list is added to the UI.
             mLevelList.SelectionChanged += new SelectionChangedCallback(mLevelList_SelectionChanged);
             
-            Label gobutton = new Label("GO!",Color.Red,new Font(FontFamily.GenericSerif.Name,16,FontStyle.Bold));
-            gobutton.Location = new Point(300, 400);
-            gobutton.IsVisible = true;
-            gobutton.Click += new ClickCallback(btnGogogo_Click);
-            UserInterface.AddChild(gobutton);
+            Label goButton = new Label("GO!",Color.Red,new Font(FontFamily.GenericSerif.Name,16,FontStyle.Bold));
+            goButton.Location = new Point(300, 400);
+            goButton.IsVisible = true;
+            goButton.Click += new ClickCallback(goButton_Click);
+            UserInterface.AddChild(goButton);
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace TuxHunter.GameStates
         /// <summary>
         /// Starts loading the highlighted level, using the text of its label as the level id.
         /// </summary>
-        private void btnGogogo_Click(AbstractComponent sender)
+        private void goButton_Click(AbstractComponent sender)
         {
             // Nothing is highlighted yet, so a hint is shown instead of loading.
             if (mLevelList.HighlightedComponent == null)

@@ -22,10 +22,10 @@ namespace TuxHunter.GameStates
             this.UserInterface.AddChild(splashCompo);
 
             // Really hacky way of setting up the UI.
-            splashCompo.Click += new ClickCallback(ssc_Click);
+            splashCompo.Click += new ClickCallback(splashCompo_Click);
         }
 
-        private void ssc_Click(AbstractComponent sender)
+        private void splashCompo_Click(AbstractComponent sender)
         {
             GameEngine.Instance.PushState(new LevelListState());
         }

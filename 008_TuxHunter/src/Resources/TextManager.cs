@@ -45,12 +45,12 @@ namespace TuxHunter.Resources
             // XmlSerializer fills the public settable properties, so the quotes come in through
             // SnappyQuotes.
             XmlSerializer xs = new XmlSerializer(tx.GetType());
-            string tempresourcename = ResourceManager.Instance.TextPath + mgResourceFileName;
-            if (!File.Exists(tempresourcename))
+            string fileName = ResourceManager.Instance.TextPath + mgResourceFileName;
+            if (!File.Exists(fileName))
             {
                 return null;
             }
-            FileStream fs = new FileStream(tempresourcename, FileMode.Open);
+            FileStream fs = new FileStream(fileName, FileMode.Open);
             if (fs == null)
             {
                 return null;
