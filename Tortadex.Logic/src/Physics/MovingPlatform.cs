@@ -94,7 +94,7 @@ namespace Tortadex.Logic.Physics
         public MovingPlatformHorizontal() : base() 
         {
             InitialPoint = new Point(0, 0, 0);
-            Direction = 3;
+            Direction = (int)directions.right;
         }
 
         /// <summary>
@@ -121,8 +121,7 @@ namespace Tortadex.Logic.Physics
             {
                 Location.x = InitialPoint.x + Distance;
 
-                // Any Direction other than right, including the constructor's value 3, turns into
-                // right here.
+                // Any Direction other than right turns into right here.
                 if (this.Direction == (int)directions.right)
                     Direction = (int)directions.left;
                 else

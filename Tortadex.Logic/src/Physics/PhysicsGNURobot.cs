@@ -25,7 +25,7 @@ namespace Tortadex.Logic.Physics
             CBXoffset = 40;
             // 155 sits just above the 160 box height, so the box extends slightly below Location.
             CBYoffset = 155;
-            ((CollisionBoxEnemyDefault)CollisionBox).Damage = 2;
+            CollisionBox.Damage = 2;
 
             ActionState = (int)gnuActionStates.standing;
 
@@ -41,7 +41,7 @@ namespace Tortadex.Logic.Physics
             coFlameLeft.AnchorPoint = new Point(10, 0, 0);
             coFlameLeft.CollisionBox = new CollisionBoxEnemyDefault();
             ((CollisionBoxEnemyDefault)coFlameLeft.CollisionBox).ThrowDirection = (int)playerActionStates.walking_left;
-            ((CollisionBoxEnemyDefault)coFlameLeft.CollisionBox).Damage = 5;
+            coFlameLeft.CollisionBox.Damage = 5;
             coFlameLeft.CollisionBox.BoundingBox.X = 0;
             coFlameLeft.CollisionBox.BoundingBox.Y = 0;
             coFlameLeft.CollisionBox.BoundingBox.Width = 250;
@@ -59,7 +59,7 @@ namespace Tortadex.Logic.Physics
             coFlameRight.AnchorPoint = new Point(-10, 0, 0);
             coFlameRight.CollisionBox = new CollisionBoxEnemyDefault();
             ((CollisionBoxEnemyDefault)coFlameRight.CollisionBox).ThrowDirection = (int)playerActionStates.walking_right;
-            ((CollisionBoxEnemyDefault)coFlameRight.CollisionBox).Damage = 5;
+            coFlameRight.CollisionBox.Damage = 5;
             coFlameRight.CollisionBox.BoundingBox.X = 0;
             coFlameRight.CollisionBox.BoundingBox.Y = 0;
             coFlameRight.CollisionBox.BoundingBox.Width = 250;

@@ -1,6 +1,7 @@
 using System;
 using Tortadex.Graphics.Animation;
 using Tortadex.Logic.GameEngine;
+using PlayerState = Tortadex.Logic.Physics.PhysicsSettings.enumPlayerActionStates;
 
 namespace Tortadex.Logic.Physics
 {
@@ -114,26 +115,25 @@ namespace Tortadex.Logic.Physics
 		}
 
 		/// <summary>
-		/// Only left-facing states (0, 2, 4, 6, 11, 12) whip left and only right-facing states (1,
-		/// 3, 5, 7, 10, 13) whip right; while already whipping or in any other state, the call does
-		/// nothing.
+		/// Only left-facing states whip left and only right-facing states whip right; while already
+		/// whipping or in any other state, the call does nothing.
 		/// </summary>
 		public void whip()
 		{
-			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			if (this.ActionState == (int)PlayerState.StandingLeft || this.ActionState == (int)PlayerState.WalkingLeft || this.ActionState == (int)PlayerState.WalkingUpSlopeLeft || this.ActionState == (int)PlayerState.WalkingDownSlopeLeft || this.ActionState == (int)PlayerState.JumpingLeft || this.ActionState == (int)PlayerState.FallingLeft)
 			{
 				this.walkStop();
 				this.LastActionState = ActionState;
-				this.ActionState = 8;
+				this.ActionState = (int)PlayerState.WhippingLeft;
 				coWhip.SetAnimation(@"\merc\whip_left\frameset\whip_whip_left.png", AnimationType.LoopOnce, 5);
 				AddChildObject(coWhip);
 				Tortadex.SoundEngine.SoundEngine.Instance.PlayRandomSoundFrom("merc/whip");
 			}
-			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			else if (this.ActionState == (int)PlayerState.StandingRight || this.ActionState == (int)PlayerState.WalkingRight || this.ActionState == (int)PlayerState.WalkingUpSlopeRight || this.ActionState == (int)PlayerState.WalkingDownSlopeRight || this.ActionState == (int)PlayerState.JumpingRight || this.ActionState == (int)PlayerState.FallingRight)
 			{
 				this.walkStop();
 				this.LastActionState = ActionState;
-				this.ActionState = 9;
+				this.ActionState = (int)PlayerState.WhippingRight;
 				coWhip.SetAnimation(@"\merc\whip_right\frameset\whip_whip_right.png", AnimationType.LoopOnce, 5);
 				AddChildObject(coWhip);
 				Tortadex.SoundEngine.SoundEngine.Instance.PlayRandomSoundFrom("merc/whip");
@@ -146,19 +146,19 @@ namespace Tortadex.Logic.Physics
 		/// </summary>
 		public void throwCD()
 		{
-			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			if (this.ActionState == (int)PlayerState.StandingLeft || this.ActionState == (int)PlayerState.WalkingLeft || this.ActionState == (int)PlayerState.WalkingUpSlopeLeft || this.ActionState == (int)PlayerState.WalkingDownSlopeLeft || this.ActionState == (int)PlayerState.JumpingLeft || this.ActionState == (int)PlayerState.FallingLeft)
 			{
 				this.walkStop();
 				this.LastActionState = ActionState;
-				this.ActionState = 8;
+				this.ActionState = (int)PlayerState.WhippingLeft;
 				coWhip.SetAnimation(@"\merc\whip_left\frameset\whip_whip_left.png", AnimationType.LoopOnce, 5);
 				bThrowingCD = true;
 			}
-			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			else if (this.ActionState == (int)PlayerState.StandingRight || this.ActionState == (int)PlayerState.WalkingRight || this.ActionState == (int)PlayerState.WalkingUpSlopeRight || this.ActionState == (int)PlayerState.WalkingDownSlopeRight || this.ActionState == (int)PlayerState.JumpingRight || this.ActionState == (int)PlayerState.FallingRight)
 			{
 				this.walkStop();
 				this.LastActionState = ActionState;
-				this.ActionState = 9;
+				this.ActionState = (int)PlayerState.WhippingRight;
 				coWhip.SetAnimation(@"\merc\whip_right\frameset\whip_whip_right.png", AnimationType.LoopOnce, 5);
 				bThrowingCD = true;
 			}
@@ -170,8 +170,8 @@ namespace Tortadex.Logic.Physics
 		public override void jump()
 		{
 			// The counter goes up on every attempt, even one over the limit, and it only resets
-			// once the state leaves jumping or falling (4 to 7).
-			if (this.ActionState == 0 || this.ActionState == 2 || this.ActionState == 12 || this.ActionState == 11 || this.ActionState == 4 || this.ActionState == 6)
+			// once the state leaves jumping or falling.
+			if (this.ActionState == (int)PlayerState.StandingLeft || this.ActionState == (int)PlayerState.WalkingLeft || this.ActionState == (int)PlayerState.WalkingUpSlopeLeft || this.ActionState == (int)PlayerState.WalkingDownSlopeLeft || this.ActionState == (int)PlayerState.JumpingLeft || this.ActionState == (int)PlayerState.FallingLeft)
 			{
 				this.iCurrentConsecutiveJumps++;
 				if (this.iCurrentConsecutiveJumps <= this.ConsecutiveJumpsAllowed)
@@ -181,10 +181,10 @@ namespace Tortadex.Logic.Physics
 					this.Velocity.j = 0;
 					this.Velocity.j += PhysicsSettings.Instance.JumpVelocity;
 					this.LastActionState = ActionState;
-					this.ActionState = 4;
+					this.ActionState = (int)PlayerState.JumpingLeft;
 				}
 			}
-			else if (this.ActionState == 1 || this.ActionState == 3 || this.ActionState == 10 || this.ActionState == 13 || this.ActionState == 5 || this.ActionState == 7)
+			else if (this.ActionState == (int)PlayerState.StandingRight || this.ActionState == (int)PlayerState.WalkingRight || this.ActionState == (int)PlayerState.WalkingUpSlopeRight || this.ActionState == (int)PlayerState.WalkingDownSlopeRight || this.ActionState == (int)PlayerState.JumpingRight || this.ActionState == (int)PlayerState.FallingRight)
 			{
 				this.iCurrentConsecutiveJumps++;
 				if (this.iCurrentConsecutiveJumps <= this.ConsecutiveJumpsAllowed)
@@ -192,7 +192,7 @@ namespace Tortadex.Logic.Physics
 					this.Velocity.j = 0;
 					this.Velocity.j += PhysicsSettings.Instance.JumpVelocity;
 					this.LastActionState = ActionState;
-					this.ActionState = 5;
+					this.ActionState = (int)PlayerState.JumpingRight;
 				}
 			}
 		}
@@ -225,7 +225,7 @@ namespace Tortadex.Logic.Physics
 			//
 			// So we don't have the jitter effect as we walk
 			//
-			if (this.ActionState == 3 || this.ActionState == 2)
+			if (this.ActionState == (int)PlayerState.WalkingRight || this.ActionState == (int)PlayerState.WalkingLeft)
 			{
 				// In a walking state, a horizontal speed above the walk speed clears both axes, so
 				// a leftover push is dropped instead of jittering the walk.
@@ -247,42 +247,42 @@ namespace Tortadex.Logic.Physics
 			}
 
 			// The jump counter resets only outside jumping and falling states.
-			if (this.ActionState != 4 && this.ActionState != 5 && this.ActionState != 6 && this.ActionState != 7)
+			if (this.ActionState != (int)PlayerState.JumpingLeft && this.ActionState != (int)PlayerState.JumpingRight && this.ActionState != (int)PlayerState.FallingLeft && this.ActionState != (int)PlayerState.FallingRight)
 			{
 				this.iCurrentConsecutiveJumps = 0;
 			}
 
 			// At rest, any state other than standing or whipping, and not just after a jump, falls
-			// back to standing right (1).
-			if (this.Velocity.magnitude == 0 && this.LastActionState != 5 && this.LastActionState != 4 && this.ActionState != 9 && this.ActionState != 8 && this.ActionState != 1 && this.ActionState != 0)
+			// back to standing right.
+			if (this.Velocity.magnitude == 0 && this.LastActionState != (int)PlayerState.JumpingRight && this.LastActionState != (int)PlayerState.JumpingLeft && this.ActionState != (int)PlayerState.WhippingRight && this.ActionState != (int)PlayerState.WhippingLeft && this.ActionState != (int)PlayerState.StandingRight && this.ActionState != (int)PlayerState.StandingLeft)
 			{
-				this.ActionState = 1;
+				this.ActionState = (int)PlayerState.StandingRight;
 			}
 			// A downward speed above base gravity means falling; the left or right fall state is
 			// kept out of walking, slope and whip states so these are not overridden mid-move.
 			if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i < 0)
 			{
-				if (this.ActionState != 11 && this.ActionState != 2 && this.ActionState != 8)
+				if (this.ActionState != (int)PlayerState.WalkingDownSlopeLeft && this.ActionState != (int)PlayerState.WalkingLeft && this.ActionState != (int)PlayerState.WhippingLeft)
 				{
-					this.ActionState = 6;
+					this.ActionState = (int)PlayerState.FallingLeft;
 				}
 			}
 			else if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i > 0)
 			{
-				if (this.ActionState != 13 && this.ActionState != 3 && this.ActionState != 9)
+				if (this.ActionState != (int)PlayerState.WalkingDownSlopeRight && this.ActionState != (int)PlayerState.WalkingRight && this.ActionState != (int)PlayerState.WhippingRight)
 				{
-					this.ActionState = 7;
+					this.ActionState = (int)PlayerState.FallingRight;
 				}
 			}
 			else if (this.Velocity.j > PhysicsSettings.Instance.sv_gravity.j && this.Velocity.i == 0)
 			{
-				if (this.ActionState == 5)
+				if (this.ActionState == (int)PlayerState.JumpingRight)
 				{
-					this.ActionState = 7;
+					this.ActionState = (int)PlayerState.FallingRight;
 				}
-				else if (this.ActionState == 4)
+				else if (this.ActionState == (int)PlayerState.JumpingLeft)
 				{
-					this.ActionState = 6;
+					this.ActionState = (int)PlayerState.FallingLeft;
 				}
 			}
 
@@ -292,47 +292,47 @@ namespace Tortadex.Logic.Physics
 			{
 				// Remove the child whips and spark when you are not using it
 				//
-				if (this.ActionState != 8 && this.ActionState != 9)
+				if (this.ActionState != (int)PlayerState.WhippingLeft && this.ActionState != (int)PlayerState.WhippingRight)
 				{
 					this.RemoveChildObject(coHitSpark);
 					this.RemoveChildObject(coWhip);
 				}
 				switch (this.ActionState)
 				{
-					case 0:
+					case (int)PlayerState.StandingLeft:
 						this.SetAnimation(@"/merc/stand_left/frameset/stand_left.png", AnimationType.LoopForever, 1);
 						break;
-					case 1:
+					case (int)PlayerState.StandingRight:
 						this.SetAnimation(@"/merc/stand_right/frameset/stand_right.png", AnimationType.LoopForever, 1);
 						break;
-					case 2:
+					case (int)PlayerState.WalkingLeft:
 						this.SetAnimation(@"/merc/walk_left_loop/frameset/walk_left_loop.png", AnimationType.LoopForever, 5);
 						break;
-					case 3:
+					case (int)PlayerState.WalkingRight:
 						this.SetAnimation(@"/merc/walk_right_loop/frameset/walk_right_loop.png", AnimationType.LoopForever, 5);
 						break;
-					case 12:
+					case (int)PlayerState.WalkingUpSlopeLeft:
 						this.SetAnimation(@"/merc/walk_left_loop/frameset/walk_left_loop.png", AnimationType.LoopForever, 5);
 						break;
-					case 10:
+					case (int)PlayerState.WalkingUpSlopeRight:
 						this.SetAnimation(@"/merc/walk_right_loop/frameset/walk_right_loop.png", AnimationType.LoopForever, 5);
 						break;
-					case 4:
+					case (int)PlayerState.JumpingLeft:
 						this.SetAnimation(@"/merc/jump_left/frameset/jump_left.png", AnimationType.LoopForever, 10);
 						break;
-					case 5:
+					case (int)PlayerState.JumpingRight:
 						this.SetAnimation(@"/merc/jump_right/frameset/jump_right.png", AnimationType.LoopForever, 10);
 						break;
-					case 6:
+					case (int)PlayerState.FallingLeft:
 						this.SetAnimation(@"/merc/fall_left/frameset/fall_left.png", AnimationType.LoopForever, 1);
 						break;
-					case 7:
+					case (int)PlayerState.FallingRight:
 						this.SetAnimation(@"/merc/fall_right/frameset/fall_right.png", AnimationType.LoopForever, 1);
 						break;
-					case 8:
+					case (int)PlayerState.WhippingLeft:
 						this.SetAnimation(@"\merc\whip_left\frameset\whip_left.png", AnimationType.LoopOnce, 5);
 						break;
-					case 9:
+					case (int)PlayerState.WhippingRight:
 						this.SetAnimation(@"\merc\whip_right\frameset\whip_right.png", AnimationType.LoopOnce, 5);
 						break;
 				}
@@ -341,7 +341,7 @@ namespace Tortadex.Logic.Physics
 			//
 			// This runs always  (aka, when the same we are doing something)
 			//
-			else if (this.ActionState == 8 || this.ActionState == 9)
+			else if (this.ActionState == (int)PlayerState.WhippingLeft || this.ActionState == (int)PlayerState.WhippingRight)
 			{
 				iWhipIterations++;
 
@@ -350,7 +350,7 @@ namespace Tortadex.Logic.Physics
 				if (((CollisionBoxWhip)coWhip.CollisionBox).ShowSpark)
 				{
 					AddChildObject(coHitSpark);
-					if (this.ActionState == 8)
+					if (this.ActionState == (int)PlayerState.WhippingLeft)
 					{
 						this.coHitSpark.AnchorPoint.x = -210;
 					}
@@ -376,7 +376,7 @@ namespace Tortadex.Logic.Physics
 					// equals sv_maxActors and nothing is spawned.
 					if (i < GameSettings.Instance.sv_maxActors - 1)
 					{
-						if (this.ActionState == 8)
+						if (this.ActionState == (int)PlayerState.WhippingLeft)
 						{
 							woCD = null;
 							woCD = new PhysicsShortLife();
@@ -398,7 +398,7 @@ namespace Tortadex.Logic.Physics
 
 							PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = woCD;
 						}
-						else if (this.ActionState == 9)
+						else if (this.ActionState == (int)PlayerState.WhippingRight)
 						{
 							woCD = null;
 							woCD = new PhysicsShortLife();
@@ -426,11 +426,11 @@ namespace Tortadex.Logic.Physics
 				// side; before that the 1x1 box is in use.
 				if (iWhipIterations == 15)
 				{
-					if (this.ActionState == 8)
+					if (this.ActionState == (int)PlayerState.WhippingLeft)
 					{
 						this.coWhip.CBXoffset = 200;
 					}
-					else if (this.ActionState == 9)
+					else if (this.ActionState == (int)PlayerState.WhippingRight)
 					{
 						this.coWhip.CBXoffset = -75;
 					}
@@ -445,13 +445,13 @@ namespace Tortadex.Logic.Physics
 					this.RemoveChildObject(coHitSpark);
 					this.RemoveChildObject(coWhip);
 					iWhipIterations = 0;
-					if (this.ActionState == 9)
+					if (this.ActionState == (int)PlayerState.WhippingRight)
 					{
-						this.ActionState = 1;
+						this.ActionState = (int)PlayerState.StandingRight;
 					}
-					else if (this.ActionState == 8)
+					else if (this.ActionState == (int)PlayerState.WhippingLeft)
 					{
-						this.ActionState = 0;
+						this.ActionState = (int)PlayerState.StandingLeft;
 					}
 				}
 			}

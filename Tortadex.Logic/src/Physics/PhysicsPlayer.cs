@@ -167,7 +167,7 @@ namespace Tortadex.Logic.Physics
             {
                 Velocity.i = 0;
 
-                LastActionState = (int)ActionState;
+                LastActionState = ActionState;
 
                 ActionState = (int)playerActionStates.still;
             }
@@ -181,7 +181,7 @@ namespace Tortadex.Logic.Physics
             {
                 Velocity.i = 0;
 
-                LastActionState = (int)ActionState;
+                LastActionState = ActionState;
 
                 ActionState = (int)playerActionStates.still_right;
             }

@@ -5,8 +5,7 @@ namespace Tortadex.Logic.Physics
 	public class PhysicsSettings
 	{
 		/// <summary>
-		/// The numbers here match the ActionState values that PhysicsMerc tests as raw integers, so
-		/// changing one means changing both.
+		/// The ActionState values of a player; PhysicsMerc tests them by these names.
 		/// </summary>
 		public enum enumPlayerActionStates
 		{

@@ -2,7 +2,7 @@ namespace Tortadex.Logic.Physics
 {
 	/// <summary>
 	/// The states of a PhysicsPlayer. The standing, walking, jumping, falling and whipping numbers
-	/// are those of PhysicsSettings.enumPlayerActionStates, which PhysicsMerc compares as raw ints;
+	/// are those of PhysicsSettings.enumPlayerActionStates, which PhysicsMerc tests;
 	/// jumping_left and jumping_right are the falls that follow a jump.
 	/// </summary>
 	public enum playerActionStates

@@ -32,72 +32,72 @@ namespace Tortadex.Logic.Physics
 
             // The upper body gets its own CollisionBoxEnemyDefault; both arm segments use the box
             // that PhysicsTuxHand supplies, which is only resized here.
-            ChildObject mercHead = new PhysicsTuxHead();
-            ChildObject mercHand = new PhysicsTuxHand();
-            ChildObject mercArm = new PhysicsTuxHand();
-            ChildObject mercMachineGun = new ChildObject();
+            ChildObject tuxHead = new PhysicsTuxHead();
+            ChildObject tuxHand = new PhysicsTuxHand();
+            ChildObject tuxArm = new PhysicsTuxHand();
+            ChildObject tuxMachineGun = new ChildObject();
 
             // Each part has exactly one child, so the death code can reach every part through
             // Children[0] repeatedly.
-            this.Children = new ChildObject[] { mercHead };
-            mercHead.Children = new ChildObject[] { mercHand };
-            mercHand.Children = new ChildObject[] { mercArm };
-            mercArm.Children = new ChildObject[] { mercMachineGun };
+            this.Children = new ChildObject[] { tuxHead };
+            tuxHead.Children = new ChildObject[] { tuxHand };
+            tuxHand.Children = new ChildObject[] { tuxArm };
+            tuxArm.Children = new ChildObject[] { tuxMachineGun };
 
             // Anchor points are relative to the parent part, so moving one part shifts every part
             // further down the chain.
-            mercHead.AnchorPoint = new Point(-15, -285, 0);
-            mercHead.SetAnimation("edo/robot/left/robot_upper_body.gif", AnimationType.LoopForever, 1);
-            mercHead.CollisionBox = new CollisionBoxEnemyDefault();
-            ((CollisionBoxEnemyDefault)mercHead.CollisionBox).ThrowDirection = 2;
-            mercHead.CollisionBox.BoundingBox.X = 0;
-            mercHead.CollisionBox.BoundingBox.Y = 0;
-            mercHead.CollisionBox.BoundingBox.Width = 250;
-            mercHead.CollisionBox.BoundingBox.Height = 350;
-            mercHead.CollisionBox.BoundingBoxWidth = 250;
-            mercHead.CollisionBox.BoundingBoxHeight = 350;
-            mercHead.CBXoffset = 130;
-            mercHead.CBYoffset = 280;
-            mercHead.CollisionBox.Damage = 5;
+            tuxHead.AnchorPoint = new Point(-15, -285, 0);
+            tuxHead.SetAnimation("edo/robot/left/robot_upper_body.gif", AnimationType.LoopForever, 1);
+            tuxHead.CollisionBox = new CollisionBoxEnemyDefault();
+            ((CollisionBoxEnemyDefault)tuxHead.CollisionBox).ThrowDirection = BorderListens.CollideLeft;
+            tuxHead.CollisionBox.BoundingBox.X = 0;
+            tuxHead.CollisionBox.BoundingBox.Y = 0;
+            tuxHead.CollisionBox.BoundingBox.Width = 250;
+            tuxHead.CollisionBox.BoundingBox.Height = 350;
+            tuxHead.CollisionBox.BoundingBoxWidth = 250;
+            tuxHead.CollisionBox.BoundingBoxHeight = 350;
+            tuxHead.CBXoffset = 130;
+            tuxHead.CBYoffset = 280;
+            tuxHead.CollisionBox.Damage = 5;
 
-            mercHand.AnchorPoint = new Point(-140, -75, 0);
-            mercHand.SetAnimation("edo/robot/left/arm_upper.gif", AnimationType.LoopForever, 1);
-            mercHand.CollisionBox.BoundingBox.X = 0;
-            mercHand.CollisionBox.BoundingBox.Y = 0;
-            mercHand.CollisionBox.BoundingBox.Width = 215;
-            mercHand.CollisionBox.BoundingBox.Height = 60;
-            mercHand.CollisionBox.BoundingBoxWidth = 215;
-            mercHand.CollisionBox.BoundingBoxHeight = 60;
-            mercHand.CBXoffset = 210;
-            mercHand.CBYoffset = 35;
+            tuxHand.AnchorPoint = new Point(-140, -75, 0);
+            tuxHand.SetAnimation("edo/robot/left/arm_upper.gif", AnimationType.LoopForever, 1);
+            tuxHand.CollisionBox.BoundingBox.X = 0;
+            tuxHand.CollisionBox.BoundingBox.Y = 0;
+            tuxHand.CollisionBox.BoundingBox.Width = 215;
+            tuxHand.CollisionBox.BoundingBox.Height = 60;
+            tuxHand.CollisionBox.BoundingBoxWidth = 215;
+            tuxHand.CollisionBox.BoundingBoxHeight = 60;
+            tuxHand.CBXoffset = 210;
+            tuxHand.CBYoffset = 35;
 
-            mercArm.AnchorPoint = new Point(-215, -10, 0);
-            mercArm.SetAnimation("edo/robot/left/arm_lower.gif", AnimationType.LoopForever, 1);
-            mercArm.CollisionBox.BoundingBox.X = 0;
-            mercArm.CollisionBox.BoundingBox.Y = 0;
-            mercArm.CollisionBox.BoundingBox.Width = 245;
-            mercArm.CollisionBox.BoundingBox.Height = 120;
-            mercArm.CollisionBox.BoundingBoxWidth = 245;
+            tuxArm.AnchorPoint = new Point(-215, -10, 0);
+            tuxArm.SetAnimation("edo/robot/left/arm_lower.gif", AnimationType.LoopForever, 1);
+            tuxArm.CollisionBox.BoundingBox.X = 0;
+            tuxArm.CollisionBox.BoundingBox.Y = 0;
+            tuxArm.CollisionBox.BoundingBox.Width = 245;
+            tuxArm.CollisionBox.BoundingBox.Height = 120;
+            tuxArm.CollisionBox.BoundingBoxWidth = 245;
             // This height differs from the BoundingBox.Height of 120 just above; BoundingBoxHeight
             // is the value the collision getter reapplies.
-            mercArm.CollisionBox.BoundingBoxHeight = 125;
-            mercArm.CBXoffset = 240;
-            mercArm.CBYoffset = 30;
+            tuxArm.CollisionBox.BoundingBoxHeight = 125;
+            tuxArm.CBXoffset = 240;
+            tuxArm.CBYoffset = 30;
 
             // Invisible hit zone at the end of the chain with its own damaging box; the negative X
             // offset puts the box to the right of the anchor.
-            mercMachineGun.AnchorPoint = new Point(0, 0, 0);
-            mercMachineGun.SetAnimation("\\null\\null_fset.png", AnimationType.LoopOnce, 1);
-            mercMachineGun.CollisionBox = new CollisionBoxEnemyDefault();
-            ((CollisionBoxEnemyDefault)mercMachineGun.CollisionBox).ThrowDirection = 2;
-            mercMachineGun.CollisionBox.BoundingBox.X = 0;
-            mercMachineGun.CollisionBox.BoundingBox.Y = 0;
-            mercMachineGun.CollisionBox.BoundingBox.Width = 100;
-            mercMachineGun.CollisionBox.BoundingBox.Height = 500;
-            mercMachineGun.CollisionBox.BoundingBoxWidth = 100;
-            mercMachineGun.CollisionBox.BoundingBoxHeight = 500;
-            mercMachineGun.CBYoffset = 650;
-            mercMachineGun.CBXoffset = -300;
+            tuxMachineGun.AnchorPoint = new Point(0, 0, 0);
+            tuxMachineGun.SetAnimation("\\null\\null_fset.png", AnimationType.LoopOnce, 1);
+            tuxMachineGun.CollisionBox = new CollisionBoxEnemyDefault();
+            ((CollisionBoxEnemyDefault)tuxMachineGun.CollisionBox).ThrowDirection = BorderListens.CollideLeft;
+            tuxMachineGun.CollisionBox.BoundingBox.X = 0;
+            tuxMachineGun.CollisionBox.BoundingBox.Y = 0;
+            tuxMachineGun.CollisionBox.BoundingBox.Width = 100;
+            tuxMachineGun.CollisionBox.BoundingBox.Height = 500;
+            tuxMachineGun.CollisionBox.BoundingBoxWidth = 100;
+            tuxMachineGun.CollisionBox.BoundingBoxHeight = 500;
+            tuxMachineGun.CBYoffset = 650;
+            tuxMachineGun.CBXoffset = -300;
         }
 
         /// <summary>
@@ -121,24 +121,24 @@ namespace Tortadex.Logic.Physics
             // launched upward with its own sideways speed.
             if (this.GameStats.Health <= 0)
             {
-                PhysicsShortLife headShortLife = new PhysicsShortLife();
+                PhysicsShortLife lowerBodyShortLife = new PhysicsShortLife();
                 // This assigns a reference, so the piece starts exactly where its part was drawn.
-                headShortLife.Location = this.Location;
-                headShortLife.SetAnimation("edo/robot/left/robot_lower_body.gif", AnimationType.LoopForever, 1);
-                headShortLife.FlickerAnimationId = "edo/robot/left/robot_lower_body.gif";
+                lowerBodyShortLife.Location = this.Location;
+                lowerBodyShortLife.SetAnimation("edo/robot/left/robot_lower_body.gif", AnimationType.LoopForever, 1);
+                lowerBodyShortLife.FlickerAnimationId = "edo/robot/left/robot_lower_body.gif";
                 // Every piece is given the same shared gravity object.
-                headShortLife.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
-                headShortLife.Velocity.j = PhysicsSettings.Instance.JumpVelocity;
-                headShortLife.Velocity.i = -1.0f;
+                lowerBodyShortLife.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
+                lowerBodyShortLife.Velocity.j = PhysicsSettings.Instance.JumpVelocity;
+                lowerBodyShortLife.Velocity.i = -1.0f;
 
 
-                PhysicsShortLife bodyShortLife = new PhysicsShortLife();
-                bodyShortLife.Location = this.Children[0].Location;
-                bodyShortLife.SetAnimation("edo/robot/left/robot_upper_body.gif", AnimationType.LoopForever, 1);
-                bodyShortLife.FlickerAnimationId = "edo/robot/left/robot_upper_body.gif";
-                bodyShortLife.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
-                bodyShortLife.Velocity.j = PhysicsSettings.Instance.JumpVelocity;
-                bodyShortLife.Velocity.i = 5.0f;
+                PhysicsShortLife upperBodyShortLife = new PhysicsShortLife();
+                upperBodyShortLife.Location = this.Children[0].Location;
+                upperBodyShortLife.SetAnimation("edo/robot/left/robot_upper_body.gif", AnimationType.LoopForever, 1);
+                upperBodyShortLife.FlickerAnimationId = "edo/robot/left/robot_upper_body.gif";
+                upperBodyShortLife.po_gravity = PhysicsSettings.Instance.sv_mercGravity;
+                upperBodyShortLife.Velocity.j = PhysicsSettings.Instance.JumpVelocity;
+                upperBodyShortLife.Velocity.i = 5.0f;
 
 
                 PhysicsShortLife upArmShortLife = new PhysicsShortLife();
@@ -173,8 +173,8 @@ namespace Tortadex.Logic.Physics
                 // dropped, but the method still returns 1.
                 if (i <= GameSettings.Instance.sv_maxActors - 4)
                 {
-                    PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = headShortLife;
-                    PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i + 1] = bodyShortLife;
+                    PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i] = lowerBodyShortLife;
+                    PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i + 1] = upperBodyShortLife;
                     PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i + 2] = upArmShortLife;
                     PhysicsEngine.Instance.currentLevel.CurrStage.actorList[i + 3] = loArmShortLife;
 
