@@ -56,9 +56,9 @@ namespace Tortadex.Logic.Physics
             {
                 // A gravity vector with j set to 0 keeps the spark in place while its animation
                 // plays.
-                Vector terminal = new Vector();
-                terminal.j = 0;
-                pslHitSpark.po_gravity = terminal;
+                Vector gravity = new Vector();
+                gravity.j = 0;
+                pslHitSpark.po_gravity = gravity;
                 pslHitSpark.Location.x = rect.X;
                 pslHitSpark.Location.y = rect.Y;
                 pslHitSpark.IterationCount = 0;

@@ -233,36 +233,35 @@ namespace Tortadex.Logic.Physics
         /// <param name="po">PhysicsObject to update location of</param>
         private void updatePosition(PhysicsObject po)
         {
-            // The coordinates are changed through temp, so this only moves the object if Point is
-            // a reference type.
-            Point temp = po.Location;
+            // Point is a class, so changing this reference moves the object itself.
+            Point location = po.Location;
             // Each axis movement is capped at the terminal velocity with the sign kept. With
             // terminal 10 and velocity -14, x changes by -10.
             if (Math.Abs(po.Velocity.i) > po.po_terminalVelocity.i)
             {
-                temp.x += po.Velocity.i > 0 ? po.po_terminalVelocity.i : -po.po_terminalVelocity.i;
+                location.x += po.Velocity.i > 0 ? po.po_terminalVelocity.i : -po.po_terminalVelocity.i;
             }
             else
             {
-                temp.x += po.Velocity.i;
+                location.x += po.Velocity.i;
             }
 
             if (Math.Abs(po.Velocity.j) > po.po_terminalVelocity.j)
             {
-                temp.y += po.Velocity.j > 0 ? po.po_terminalVelocity.j : -po.po_terminalVelocity.j;
+                location.y += po.Velocity.j > 0 ? po.po_terminalVelocity.j : -po.po_terminalVelocity.j;
             }
             else
             {
-                temp.y += po.Velocity.j;
+                location.y += po.Velocity.j;
             }
 
             if (Math.Abs(po.Velocity.k) > po.po_terminalVelocity.k)
             {
-                temp.z += po.Velocity.k > 0 ? po.po_terminalVelocity.k : -po.po_terminalVelocity.k;
+                location.z += po.Velocity.k > 0 ? po.po_terminalVelocity.k : -po.po_terminalVelocity.k;
             }
             else
             {
-                temp.z += po.Velocity.k;
+                location.z += po.Velocity.k;
             }
         }
 

@@ -329,9 +329,9 @@ namespace Tortadex.Logic.Physics
         public float calculateSlope()
         {
             if (P1.x != P2.x && P1.y != P2.y)
-                return (float)(P1.y - P2.y) / (float)(P1.x - P2.x);
+                return (P1.y - P2.y) / (P1.x - P2.x);
             else if (P1.x != P3.x && P1.y != P3.y)
-                return (float)(P1.y - P3.y) / (float)(P1.x - P3.x);
+                return (P1.y - P3.y) / (P1.x - P3.x);
             else
             {
                 // With no such pair, a degenerate triangle gets slope 0 instead of dividing by
@@ -339,7 +339,7 @@ namespace Tortadex.Logic.Physics
                 if ((P2.x - P3.x) == 0)
                     return 0;
                 else
-                    return (float)(P2.y - P3.y) / (float)(P2.x - P3.x);
+                    return (P2.y - P3.y) / (P2.x - P3.x);
             }
         }
     }
