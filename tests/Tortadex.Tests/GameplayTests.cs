@@ -202,7 +202,7 @@ namespace TortadexTests
 			for (int i = 0; i < 1000 && attacks < 3; i++)
 			{
 				Step(1);
-				bool now = robot.ActionState == ActorState.ROBOT_ATTACK || robot.ActionState == ActorState.ROBOT_ATTACK_OVER;
+				bool now = robot.ActionState == ActorState.ROBOT_ATTACK_LEFT || robot.ActionState == ActorState.ROBOT_ATTACK_RIGHT;
 				Assert.Equal(now ? 1 : 0, robot.Children.Length);
 				if (now && !attacking && ++attacks == 1)
 					attackedAt = robot.Location.x;

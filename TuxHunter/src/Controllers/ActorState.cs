@@ -8,11 +8,11 @@ namespace TuxHunter.Controllers
     /// </summary>
     public class ActorState
     {
-        public const int PLAYER_STAND = (int)playerActionStates.still;
-        public const int PLAYER_STAND_OVER = (int)playerActionStates.still_right;
+        public const int PLAYER_STAND_LEFT = (int)playerActionStates.still;
+        public const int PLAYER_STAND_RIGHT = (int)playerActionStates.still_right;
         public const int PLAYER_WALK_LEFT = (int)playerActionStates.walking_left;
         public const int PLAYER_WALK_RIGHT = (int)playerActionStates.walking_right;
-        public const int ROBOT_ATTACK = (int)gnuActionStates.standingattackleft;
-        public const int ROBOT_ATTACK_OVER = (int)gnuActionStates.standingattackright;
+        public const int ROBOT_ATTACK_LEFT = (int)gnuActionStates.standingattackleft;
+        public const int ROBOT_ATTACK_RIGHT = (int)gnuActionStates.standingattackright;
     }
 }

@@ -81,7 +81,7 @@ namespace TuxHunter.Controllers
                 PhysicsGNURobot robot = obj as PhysicsGNURobot;
                 // Attack is only started when not already attacking, so the animation is not
                 // restarted on every step.
-                if (robot.ActionState != ActorState.ROBOT_ATTACK && robot.ActionState != ActorState.ROBOT_ATTACK_OVER)
+                if (robot.ActionState != ActorState.ROBOT_ATTACK_LEFT && robot.ActionState != ActorState.ROBOT_ATTACK_RIGHT)
                 {
                 robot.attack();
             }

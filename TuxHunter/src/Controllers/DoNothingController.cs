@@ -19,7 +19,7 @@ namespace TuxHunter.Controllers
 
             // stopAll is called only when not already standing, so the standing animation is not
             // restarted each step.
-            if (player.ActionState != ActorState.PLAYER_STAND && player.ActionState != ActorState.PLAYER_STAND_OVER)
+            if (player.ActionState != ActorState.PLAYER_STAND_LEFT && player.ActionState != ActorState.PLAYER_STAND_RIGHT)
             {
                 player.stopAll();
             }
