@@ -98,7 +98,7 @@ namespace Tortadex.LUCIE
 		/// <summary>
 		/// Gets and sets the Size of a component.  Raises an OnResized event.
 		/// </summary>
-		public Size Size { get { return mBounds.Size; } set { Size os = mBounds.Size; mBounds.Size = value; OnResized(os); } }
+		public Size Size { get { return mBounds.Size; } set { Size oldSize = mBounds.Size; mBounds.Size = value; OnResized(oldSize); } }
 		/// <summary>
 		/// Gets the rectangular bounds of the component (its location relative to the parent, and its size).
 		/// </summary>

@@ -74,7 +74,7 @@ namespace Tortadex.LUCIE
 			// This is the space between the two end images. For example, width 200 with 10-pixel
 			// ends gives 180.
 			double barspace = (this.Size.Width - mLeftOffset - (mRightEnd == null ? 0 : mRightEnd.Size.Width));
-			double percent = (double)CurrentValue / (double)MaximumValue;
+			double percent = (double)CurrentValue / MaximumValue;
 
 			// At or below 0.1% full, or with no maximum, the whole bar, end images included, is
 			// hidden and the tile count is left unchanged.
